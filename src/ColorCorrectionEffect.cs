@@ -1,0 +1,16 @@
+using UnityEngine;
+
+[ExecuteInEditMode]
+[AddComponentMenu("Image Effects/Color Adjustments/Color Correction (Ramp)")]
+public class ColorCorrectionEffect : ImageEffectBase
+{
+    public Texture textureRamp;
+
+    // Called by camera to apply image effect
+    void OnRenderImage(RenderTexture source, RenderTexture destination)
+    {
+        // The ramp is set every frame, so inspector changes show at once, also in edit mode.
+        material.SetTexture("_RampTex", textureRamp);
+        Graphics.Blit(source, destination, material);
+    }
+}

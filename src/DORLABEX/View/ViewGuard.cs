@@ -1,0 +1,9 @@
+namespace DORLABEX.View
+{
+    /// <summary>
+    /// 视图行为管理类。
+    /// </summary>
+    public class ViewGuard
+    {
+    }
+}
