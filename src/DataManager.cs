@@ -47,7 +47,7 @@ public class DataManager : MBSingleton<DataManager>
 
     void InitSaveData()
     {
-        _saveData = new SaveData("gameData.sav", "00000000000000000000000000000000");
+        _saveData = new SaveData("gameData.sav", "00000000000000000000000000000000", true);
         if (!_saveData.isInit)
         {
             "存档首次加载".CLog(Color.green);
@@ -283,8 +283,8 @@ public class DataManager : MBSingleton<DataManager>
     /// <returns></returns>
     public int GetBreedingUnlockCostByType(AnimalType animalType)
     {
-        // The 兔子 pen is free, and every other type costs 1000.
-        if (animalType == AnimalType.兔子)
+        // The first animal type, 羊, is free, and every other type costs 1000.
+        if (animalType == AnimalType.羊)
         {
             return 0;
         }

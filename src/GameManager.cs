@@ -9,7 +9,7 @@ using Mowing.DataTemplate;
 using Mowing.UIPanel;
 using DORLABEX.UI;
 using DORLABEX.EventDispacher;
-using DL.Threading;
+using DORLABEX.Threading;
 
 public class GameManager : MBSingleton<GameManager>
 {
@@ -87,6 +87,7 @@ public class GameManager : MBSingleton<GameManager>
         // Only one touch is reported to input.
         Input.multiTouchEnabled = false;
         GlobalParameters.IsIOS = false;
+        DORLABEX.Advertisement.AdController.Startup();
     }
 
     /// <summary>

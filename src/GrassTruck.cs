@@ -45,12 +45,14 @@ public class GrassTruck : MonoBehaviour
             return;
         }
 
-        // Arrival is detected but nothing follows, so CheckWorkState and _arriveComplete are never
-        // invoked from here.
+        // On arrival the step stored by MoveToTarget runs once; it may store the next one.
         if (!_selfAgent.IsArriveDestination())
         {
             return;
         }
+        var arrive = _arriveComplete;
+        _arriveComplete = null;
+        arrive?.Invoke();
     }
 
     private void OnWorkingStateChange(bool state)

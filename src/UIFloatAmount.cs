@@ -1,7 +1,5 @@
 using UnityEngine;
-using UnityEngine.SocialPlatforms.GameCenter;
 using UnityEngine.UI;
-using DORLABEX.EventData;
 using TMPro;
 using DORLABEX;
 using DORLABEX.Util;

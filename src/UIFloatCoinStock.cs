@@ -1,6 +1,5 @@
 using DG.Tweening;
 using DORLABEX;
-using DORLABEX.EventData;
 using DORLABEX.UI;
 using DORLABEX.Util;
 using Mowing.DataTemplate;

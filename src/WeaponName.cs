@@ -4,5 +4,6 @@
 public enum WeaponName
 {
     割草机 = 1000,
-    割草车 = 1001
+    割草车 = 1001,
+    Null
 }

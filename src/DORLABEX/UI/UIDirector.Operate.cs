@@ -152,13 +152,16 @@ namespace DORLABEX.UI
         }
 
         /// <summary>
-        /// It always returns null and never opens or closes the view it looks up.
+        /// Closes the view when it is open and opens it otherwise, and returns it.
         /// </summary>
         public ViewScriptBase ToggleView(string viewName, object argsOpen = null, object argsClose = null, bool ignoreAnimation = true)
         {
             var view = FindViewInScene(viewName, true);
-
-            return null;
+            if (null != view && view.gameObject.activeSelf)
+            {
+                return CloseView(viewName, argsClose, ignoreAnimation);
+            }
+            return OpenView(viewName, argsOpen, ignoreAnimation);
         }
     }
 }

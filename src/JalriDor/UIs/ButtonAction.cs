@@ -64,6 +64,7 @@ namespace JalriDor.UIs
         {
             for (int i = 0; i < _buttonActions.Count; i++)
             {
+                _buttonActions[i].isActive = state;
             }
         }
         /// <summary>

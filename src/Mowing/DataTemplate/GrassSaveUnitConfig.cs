@@ -1,4 +1,3 @@
-using DORLABEX.Jsonic;
 using DORLABEX.Util;
 using System.Runtime.Serialization;
 using UnityEngine;

@@ -1,8 +1,6 @@
-using DORLABEX.Jsonic;
 using DORLABEX.Util;
 using System.Runtime.Serialization;
 using UnityEngine;
-using DORLABEX.Extentions;
 using System;
 
 namespace Mowing.DataTemplate

@@ -165,7 +165,7 @@ namespace Mowing.UIPanel
 
         private void OnCarActiveTglClick(bool isOn)
         {
-            GlobalEvent.switchPlayerWeapon.Emit(isOn ? WeaponName.Lawnmower : WeaponName.SweepingMachine);
+            GlobalEvent.switchPlayerWeapon.Emit(isOn ? WeaponName.割草车 : WeaponName.割草机);
         }
 
         /// <summary>

@@ -1,5 +1,4 @@
 using DG.Tweening;
-using DL;
 using DORLABEX.View;
 using DORLABEX.EventDispacher;
 using TMPro;

@@ -1,4 +1,3 @@
-using DL;
 using DORLABEX.View;
 using TMPro;
 using UnityEngine;

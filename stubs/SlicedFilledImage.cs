@@ -1,0 +1,12 @@
+// Stand-in for the third-party SlicedFilledImage UI component (a sliced image with a fill amount); not the real plug-in.
+using UnityEngine;
+using UnityEngine.UI;
+
+public class SlicedFilledImage : MaskableGraphic
+{
+    [SerializeField] Sprite m_Sprite;
+    [SerializeField, Range(0, 1)] float m_FillAmount = 1f;
+
+    public Sprite sprite { get => m_Sprite; set => m_Sprite = value; }
+    public float fillAmount { get => m_FillAmount; set => m_FillAmount = Mathf.Clamp01(value); }
+}
