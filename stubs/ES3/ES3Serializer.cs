@@ -61,7 +61,7 @@ internal static class ES3Serializer
             foreach (var f in cur.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
             {
                 bool serialized = f.IsPublic || f.GetCustomAttributes(false).Any(a => a.GetType().Name == "SerializeField");
-                if (serialized && !f.IsInitOnly && !f.Attributes.HasFlag(FieldAttributes.NotSerialized) && !f.Name.Contains('<'))
+                if (serialized && !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute), false) && !f.Name.Contains('<'))
                 {
                     list.Add(f);
                 }

@@ -6,7 +6,6 @@ namespace DORLABEX.EventDispacher
     /// <summary>
     /// Receiver list of a signal, made on the first Add. Higher prior runs first, equal priors in
     /// the order added. Receivers added during an Emit wait in a pending list until it ends.
-    /// Handlers of destroyed Unity objects are skipped and dropped.
     /// </summary>
     internal sealed class SignalReceivers<THandler> where THandler : Delegate
     {
@@ -51,13 +50,9 @@ namespace DORLABEX.EventDispacher
             return _handlers.Count;
         }
 
-        /// <summary>
-        /// Null for a handler whose target is a destroyed Unity object.
-        /// </summary>
         public THandler Get(int index)
         {
-            var handler = _handlers[index];
-            return handler.Target is UnityEngine.Object obj && obj == null ? null : handler;
+            return _handlers[index];
         }
 
         public void EndEmit()
@@ -65,14 +60,6 @@ namespace DORLABEX.EventDispacher
             if (--_emitting > 0)
             {
                 return;
-            }
-            for (var i = _handlers.Count - 1; i >= 0; i--)
-            {
-                if (Get(i) == null)
-                {
-                    _handlers.RemoveAt(i);
-                    _priors.RemoveAt(i);
-                }
             }
             if (_pending != null)
             {

@@ -29,7 +29,9 @@ namespace UnityEngine
 
         public Transform transform => m_transform;
         public GameObject gameObject => this;
-        public int layer { get; set; }
+        int m_layer;
+        // Unity rejects a layer outside 0..31 with an error and keeps the old one.
+        public int layer { get => m_layer; set { if (value < 0 || value > 31) Debug.LogError("A game object can only be in one layer. The layer needs to be in the range [0...31]"); else m_layer = value; } }
         public string tag { get => m_tag; set => m_tag = value ?? "Untagged"; }
         public bool CompareTag(string tag) => m_tag == tag;
         public bool activeSelf => m_active;

@@ -163,6 +163,7 @@ namespace UnityEngine.AI
             if (m_UpdateRotation) t.rotation = Quaternion.RotateTowards(t.rotation, Quaternion.LookRotation(dir), m_AngularSpeed * dt);
             if (travel - step <= 1e-4f)
             {
+                if (m_UpdatePosition && m_StoppingDistance <= 0f) t.position = new Vector3(m_Destination.x, t.position.y, m_Destination.z);
                 m_HasPath = false;
                 m_Velocity = Vector3.zero;
             }
