@@ -40,6 +40,7 @@ public static class Commands
     /// <summary>Prints the script exceptions the engine caught since the last call.</summary>
     public static void ReportExceptions()
     {
+        if (s_seenExceptions > EngineHost.Exceptions.Count) s_seenExceptions = 0; // the world was reset
         for (; s_seenExceptions < EngineHost.Exceptions.Count; s_seenExceptions++)
         {
             var e = EngineHost.Exceptions[s_seenExceptions];

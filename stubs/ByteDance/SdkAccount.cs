@@ -30,7 +30,9 @@ namespace ByteDance.Union
             SdkHost.Record("RealName.CheckDeviceRealName");
             bool verified = SdkHost.realNameVerified;
             bool adult = SdkHost.adult;
-            SdkHost.Post(() => onSuccess?.Invoke(verified, adult));
+            string error = SdkHost.realNameError;
+            if (error != null) SdkHost.Post(() => onFail?.Invoke(-1, error));
+            else SdkHost.Post(() => onSuccess?.Invoke(verified, adult));
         }
     }
 

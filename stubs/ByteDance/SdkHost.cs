@@ -15,6 +15,7 @@ namespace ByteDance.Union
         internal static bool realNameVerified;
         internal static bool adult;
         internal static bool noAdFill;
+        internal static string realNameError;
         internal static readonly Dictionary<string, object> account = new Dictionary<string, object>();
         internal static readonly Dictionary<string, object> deviceInfo = new Dictionary<string, object>();
         internal static readonly List<string> calls = new List<string>();
@@ -64,6 +65,7 @@ namespace ByteDance.Union
         static void Reset()
         {
             realNameVerified = adult = noAdFill = false;
+            realNameError = null;
             account.Clear();
             deviceInfo.Clear();
             calls.Clear();

@@ -9,6 +9,9 @@ namespace UnityEngine
         /// <summary>Device real-name state CheckDeviceRealName answers (default false).</summary>
         public static bool SdkRealNameVerified { get => SdkHost.realNameVerified; set => SdkHost.realNameVerified = value; }
 
+        /// <summary>When set, CheckDeviceRealName answers this error message (errno -1) instead.</summary>
+        public static string SdkRealNameError { get => SdkHost.realNameError; set => SdkHost.realNameError = value; }
+
         /// <summary>Adult flag CheckDeviceRealName and UnBind answer (default false).</summary>
         public static bool SdkAdult { get => SdkHost.adult; set => SdkHost.adult = value; }
 
