@@ -16,7 +16,7 @@ public static class Commands
 
     public const string Help =
         "commands: wait S | joy X Y S | tap PATH | link PATH ID | type PATH TEXT | key NAME | send PATH METHOD [ARG] |\n" +
-        "          pause | resume | blur | focus | sdk (antiaddiction [popup|nopopup] [MINUTES] | realname on|off | adult on|off |\n" +
+        "          pause | resume | blur | focus | sdk (antiaddiction [popup|nopopup] [MINUTES] | realname on|off|error MSG | adult on|off |\n" +
         "          account KEY VALUE | device KEY VALUE | nofill on|off | calls) | state | tree [PATH|/] | help | quit";
 
     /// <summary>Runs one command line; false once the game has quit.</summary>
@@ -121,13 +121,14 @@ public static class Commands
                 if (!EngineHost.SdkPushAntiAddiction(popup, minutes)) Console.WriteLine("(no anti-addiction callback is set)");
                 EngineHost.Frame();
                 break;
+            case "realname" when w.Length > 3 && w[2] == "error": EngineHost.SdkRealNameError = string.Join(" ", w, 3, w.Length - 3); break;
             case "realname": Need(w, 3); EngineHost.SdkRealNameVerified = OnOff(w[2]); break;
             case "adult": Need(w, 3); EngineHost.SdkAdult = OnOff(w[2]); break;
             case "nofill": Need(w, 3); EngineHost.SdkNoAdFill = OnOff(w[2]); break;
             case "account": Need(w, 4); EngineHost.SdkAccountInfo[w[2]] = string.Join(" ", w.Skip(3)); break;
             case "device": Need(w, 4); EngineHost.SdkDeviceInfo[w[2]] = string.Join(" ", w.Skip(3)); break;
             case "calls": foreach (var c in EngineHost.SdkCalls) Console.WriteLine("  " + c); break;
-            default: throw new CommandError("sdk: antiaddiction | realname on|off | adult on|off | account KEY VALUE | device KEY VALUE | nofill on|off | calls");
+            default: throw new CommandError("sdk: antiaddiction | realname on|off|error MSG | adult on|off | account KEY VALUE | device KEY VALUE | nofill on|off | calls");
         }
     }
 

@@ -65,7 +65,6 @@ public class GrassBasket : MonoBehaviour
                 // player's grass.
                 break;
             }
-            _playerData.grassAmount -= grassAmount;
             yield return null; 
         }
 

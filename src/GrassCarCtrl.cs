@@ -379,7 +379,7 @@ public class GrassCarCtrl : MonoBehaviour
     private void RecycleGrass()
     {
         // Puts the carried grass back into storage; _grassAmount itself is left unchanged here.
-        DataManager.Instance.AddGrassSaveUnitAmount(_grassAmount);
+        DataManager.Instance.AddGrassSaveUnitAmount(_grassAmount, false);
         ("回收运草车草料" + _grassAmount).CLog();
     }
 }

@@ -58,7 +58,8 @@ namespace ByteDance.Union
             s_Queue.RemoveAll(q => q.due <= s_Tick);
             foreach (var q in due)
             {
-                q.action();
+                // A callback that throws is logged, as the engine logs a script's exception.
+                try { q.action(); } catch (Exception e) { Debug.LogException(e); }
             }
         }
 

@@ -48,6 +48,7 @@ public class SaveData
 		}
 
 		if(_api.TryGet("breedingData", out value)) {
+			_mem_breedingData = value;
 			_loaded_breedingData = true;
 			return true;
 		}
@@ -100,6 +101,7 @@ public class SaveData
 		}
 
 		if(_api.TryGet("grassCarData", out value)) {
+			_mem_grassCarData = value;
 			_loaded_grassCarData = true;
 			return true;
 		}
@@ -146,6 +148,7 @@ public class SaveData
 		}
 
 		if(_api.TryGet("grassHouseData", out value)) {
+			_mem_grassHouseData = value;
 			_loaded_grassHouseData = true;
 			return true;
 		}
@@ -195,6 +198,7 @@ public class SaveData
 		}
 
 		if(_api.TryGet("isInit", out value)) {
+			_mem_isInit = value;
 			_loaded_isInit = true;
 			return true;
 		}
@@ -241,6 +245,7 @@ public class SaveData
 		}
 
 		if(_api.TryGet("playerData", out value)) {
+			_mem_playerData = value;
 			_loaded_playerData = true;
 			return true;
 		}
