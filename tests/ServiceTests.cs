@@ -40,8 +40,8 @@ namespace Tests
             var log = Record(svc);
             Assert.Equal(1, Loads());
             Assert.True(svc.player.IsRewardVideoReadyToShow(new ArgShowRewardVideo()).isSuccess);
-            Assert.True(svc.ShowRewardVideo(new ArgShowRewardVideo()).isSuccess);
-            Assert.False(svc.ShowRewardVideo(new ArgShowRewardVideo()).isSuccess);
+            Assert.True(svc.player.ShowRewardVideo(new ArgShowRewardVideo()).isSuccess);
+            Assert.False(svc.player.ShowRewardVideo(new ArgShowRewardVideo()).isSuccess);
             EngineHost.Frame(5);
             Assert.Equal(new[] { "show 1/1", "close True 1/1", "load 2" }, log);
             Assert.True(svc.player.IsRewardVideoReadyToShow(new ArgShowRewardVideo()).isSuccess);
@@ -54,13 +54,13 @@ namespace Tests
             TestWorld.Fresh();
             AdService.current.Initialize();
             Assert.False(AdService.current.LoadRewardVideo(new ArgLoadRewardVideo()).isSuccess);
-            Assert.False(AdService.current.ShowRewardVideo(new ArgShowRewardVideo()).isSuccess);
+            Assert.False(AdService.current.player.ShowRewardVideo(new ArgShowRewardVideo()).isSuccess);
 
             TestWorld.Boot();
             var svc = AdService.current;
             var log = Record(svc);
             Assert.False(svc.LoadRewardVideo(new ArgLoadRewardVideo()).isSuccess);
-            svc.ShowRewardVideo(new ArgShowRewardVideo());
+            svc.player.ShowRewardVideo(new ArgShowRewardVideo());
             Assert.False(svc.LoadRewardVideo(new ArgLoadRewardVideo()).isSuccess);
             EngineHost.SdkNoAdFill = true;
             EngineHost.Frame(3);

@@ -64,6 +64,7 @@ namespace Tests
             Host.Register();
             EngineHost.Boot();
             EngineHost.Advance(6f);
+            Assert.Empty(EngineHost.Exceptions);
         }
 
         /// <summary>

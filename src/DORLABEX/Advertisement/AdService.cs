@@ -49,11 +49,6 @@ namespace DORLABEX.Advertisement
             return player != null ? player.LoadRewardVideo(argLoad) : RewardVideoLoadResult.failure;
         }
 
-        public RewardVideoShowResult ShowRewardVideo(ArgShowRewardVideo argShow)
-        {
-            return player != null ? player.ShowRewardVideo(argShow) : RewardVideoShowResult.failure;
-        }
-
         public void HandleAdPlayerInitSucess(IAdPlayerAdapter adPlayer)
         {
             isInitialized = true;
