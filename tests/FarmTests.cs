@@ -153,5 +153,32 @@ namespace Tests
             Assert.False(level2.levelCollider.enabled);
             Assert.True(level2.m_barGroup[0].GetComponent<Collider>().enabled);
         }
+    
+        // J12: each cut vegetable reveals the next; when all are cut they gather, fly into the HUD cash icon and raise the cash event.
+        [Fact]
+        public void VeggieGroupRevealsGathersAndPays()
+        {
+            TestWorld.Boot();
+            var group = Obj.FindObjectOfType<VeggieGroup>();
+            var veggies = TestWorld.Get<BaseVeggie[]>(group, "_groundVeggie");
+            var spots = veggies.Select(v => v.transform.position).ToArray();
+            var root = TestWorld.Get<Transform>(group, "_completeRoot");
+            var paid = 0;
+            GlobalEvent.onCollectCash.Add(() => paid += root.gameObject.activeSelf ? 0 : 1);
+            Assert.False(veggies[1].gameObject.activeSelf);
+            for (int i = 0; i < spots.Length; i++)
+            {
+                WalkTo(spots[i]);
+                EngineHost.Advance(0.2f);
+                Assert.NotSame(group.transform, veggies[i].transform.parent);
+                Assert.True(i + 1 == spots.Length || veggies[i + 1].gameObject.activeSelf);
+            }
+            EngineHost.Advance(1.5f);
+            Assert.All(veggies, v => Assert.Same(root, v.transform.parent.parent));
+            Assert.True(root.localScale.x < 1);
+            EngineHost.Advance(1.5f);
+            Assert.False(root.gameObject.activeSelf);
+            Assert.Equal(1, paid);
+        }
     }
 }
