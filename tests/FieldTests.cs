@@ -160,7 +160,7 @@ namespace Tests
             EngineHost.Tap(Debug("RebirthButton"));
             EngineHost.Frame();
             Assert.All(dead, g => Assert.True(TestWorld.Get<int>(g, "_currentHp") == 3 && TestWorld.Get<MeshRenderer>(g, "_selfRenderer").enabled));
-            Assert.Empty(Object.FindObjectsOfType<GrowthGrass>().Where(g => !g.GetComponent<Collider>().enabled));
+            Assert.DoesNotContain(Object.FindObjectsOfType<GrowthGrass>(), g => !g.GetComponent<Collider>().enabled);
         }
 
         // J6: the fields load one after another with the weapon off, land 20 apart with levels 2 and 3 off; create works once; the area panel applies typed values to the next fields and closes.
