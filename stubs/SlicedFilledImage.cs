@@ -2,11 +2,9 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-public class SlicedFilledImage : MaskableGraphic
+public class SlicedFilledImage : Graphic
 {
-    [SerializeField] Sprite m_Sprite;
     [SerializeField, Range(0, 1)] float m_FillAmount = 1f;
 
-    public Sprite sprite { get => m_Sprite; set => m_Sprite = value; }
     public float fillAmount { get => m_FillAmount; set => m_FillAmount = Mathf.Clamp01(value); }
 }

@@ -10,6 +10,7 @@ namespace Tests
     public class FieldTests
     {
         static GameObject Go(string path) => Host.Find(path);
+        static float Angle(Vector3 a, Vector3 b) => (float)(System.Math.Acos(System.Math.Clamp(Vector3.Dot(a.normalized, b.normalized), -1f, 1f)) * 180 / System.Math.PI);
         static PlayerController Player => Go("GameFlowManager/Player").GetComponent<PlayerController>();
         static GrassManager[] Fields => Go("GameFlowManager/GroundManager").GetComponentsInChildren<GrassManager>();
         static GameObject Debug(string name) => Go("MainScene/UIDirector/UIDebugPanel/Root/BgRoot/" + name);
@@ -45,11 +46,11 @@ namespace Tests
             EngineHost.Advance(1f);
             var pos = player.transform.position;
             EngineHost.Advance(0.2f);
-            Assert.True(pos.x < -2 && pos.z > 2 && Vector3.Angle(player.transform.position - pos, new Vector3(-1, 0, 1)) < 2f);
-            Assert.True(Vector3.Angle(player.transform.forward, new Vector3(-1, 0, 1)) < 2f);
+            Assert.True(pos.x < -2 && pos.z > 2 && Angle(player.transform.position - pos, new Vector3(-1, 0, 1)) < 2f);
+            Assert.True(Angle(player.transform.forward, new Vector3(-1, 0, 1)) < 2f);
             Assert.InRange(player.FinalMoveSpeed, 4.8f, 5f);
             var cam = Go("MainCamera").transform;
-            Assert.True(Vector3.Angle(cam.forward, player.transform.position - cam.position) < 0.5f);
+            Assert.True(Angle(cam.forward, player.transform.position - cam.position) < 0.5f);
             EngineHost.PointerUp(stick.gameObject, at);
             EngineHost.Frame();
             Assert.False(player.CanMove);
@@ -105,7 +106,7 @@ namespace Tests
             Assert.Equal(dead.Count, data.grassAmount);
             Assert.Equal(2 * dead.Count, data.playerExp);
             var head = Player.CurrentWeapon.weaponHead.position;
-            Assert.All(dead, g => Assert.True(Vector2.Distance(new Vector2(g.transform.position.x, g.transform.position.z), new Vector2(head.x, head.z)) <= 1.6f));
+            Assert.All(dead, g => Assert.True((new Vector2(g.transform.position.x, g.transform.position.z) - new Vector2(head.x, head.z)).magnitude <= 1.6f));
             var fx = Object.FindObjectsOfType<ParticleSystem>().Where(p => p.isPlaying && p.transform.position.y == 0.4f).ToList();
             Assert.NotEmpty(fx);
             Player.transform.position = new Vector3(-5, 0, -5);
@@ -132,7 +133,7 @@ namespace Tests
             var head = player.CurrentWeapon.weaponHead.position;
             foreach (var g in Fields[0].GetComponentsInChildren<GrowthGrass>())
             {
-                var d = Vector2.Distance(new Vector2(g.transform.position.x, g.transform.position.z), new Vector2(head.x, head.z));
+                var d = (new Vector2(g.transform.position.x, g.transform.position.z) - new Vector2(head.x, head.z)).magnitude;
                 Assert.Equal(d <= 3.8f, TestWorld.Get<int>(g, "_currentHp") < 3);
             }
             EngineHost.Tap(Go("MainScene/UIDirector/UIMainPanel/ActiveCarTgl"));

@@ -18,24 +18,20 @@ namespace DG.Tweening
         static Vector3 Uniform(float v) => new Vector3(v, v, v);
         static Vector3 With(Vector3 v, int axis, float f) { v[axis] = f; return v; }
 
-        static TweenerCore<float> Axis(Transform t, int axis, float end, float duration, bool local) => local
-            ? Make(t, () => t.localPosition[axis], x => t.localPosition = With(t.localPosition, axis, x), end, duration)
-            : Make(t, () => t.position[axis], x => t.position = With(t.position, axis, x), end, duration);
+        static TweenerCore<float> Axis(Transform t, int axis, float end, float duration)
+            => Make(t, () => t.position[axis], x => t.position = With(t.position, axis, x), end, duration);
 
         public static TweenerCore<Vector3> DOMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
             => Make(target, () => target.position, x => target.position = x, endValue, duration);
-        public static TweenerCore<float> DOMoveX(this Transform target, float endValue, float duration, bool snapping = false) => Axis(target, 0, endValue, duration, false);
-        public static TweenerCore<float> DOMoveY(this Transform target, float endValue, float duration, bool snapping = false) => Axis(target, 1, endValue, duration, false);
-        public static TweenerCore<float> DOMoveZ(this Transform target, float endValue, float duration, bool snapping = false) => Axis(target, 2, endValue, duration, false);
+        public static TweenerCore<float> DOMoveY(this Transform target, float endValue, float duration, bool snapping = false) => Axis(target, 1, endValue, duration);
         public static TweenerCore<Vector3> DOLocalMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
             => Make(target, () => target.localPosition, x => target.localPosition = x, endValue, duration);
-        public static TweenerCore<float> DOLocalMoveY(this Transform target, float endValue, float duration, bool snapping = false) => Axis(target, 1, endValue, duration, true);
 
         public static TweenerCore<Vector3> DOScale(this Transform target, Vector3 endValue, float duration)
             => Make(target, () => target.localScale, x => target.localScale = x, endValue, duration);
         public static TweenerCore<Vector3> DOScale(this Transform target, float endValue, float duration) => DOScale(target, Uniform(endValue), duration);
 
-        /// <summary>Tweens euler angles: Fast takes the shortest way on each axis, FastBeyond360 turns the full difference, the AxisAdd modes add endValue.</summary>
+        /// <summary>Tweens euler angles: Fast takes the shortest way on each axis, FastBeyond360 turns the full difference.</summary>
         public static TweenerCore<Vector3> DORotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
             => Rotate(Make(target, () => target.eulerAngles, x => target.rotation = Quaternion.Euler(x), endValue, duration), mode);
         public static TweenerCore<Vector3> DOLocalRotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
@@ -43,8 +39,7 @@ namespace DG.Tweening
 
         static TweenerCore<Vector3> Rotate(TweenerCore<Vector3> t, RotateMode mode)
         {
-            if (mode == RotateMode.WorldAxisAdd || mode == RotateMode.LocalAxisAdd) t.isRelative = true;
-            else if (mode == RotateMode.Fast)
+            if (mode == RotateMode.Fast)
             {
                 t.onSetup = x =>
                 {
@@ -106,19 +101,12 @@ namespace DG.Tweening
 
         public static TweenerCore<Vector3> DOShakePosition(this Transform target, float duration, Vector3 strength, int vibrato = 10, float randomness = 90, bool snapping = false, bool fadeOut = true)
             => Custom(target, false, duration, ShakeCurve(strength, vibrato, fadeOut), Ease.Linear);
-        public static TweenerCore<Vector3> DOShakePosition(this Transform target, float duration, float strength = 1f, int vibrato = 10, float randomness = 90, bool snapping = false, bool fadeOut = true)
-            => DOShakePosition(target, duration, Uniform(strength), vibrato, randomness, snapping, fadeOut);
-        public static TweenerCore<Vector3> DOShakeScale(this Transform target, float duration, Vector3 strength, int vibrato = 10, float randomness = 90, bool fadeOut = true)
-            => Custom(target, true, duration, ShakeCurve(strength, vibrato, fadeOut), Ease.Linear);
-        public static TweenerCore<Vector3> DOShakeScale(this Transform target, float duration, float strength = 1f, int vibrato = 10, float randomness = 90, bool fadeOut = true)
-            => DOShakeScale(target, duration, Uniform(strength), vibrato, randomness, fadeOut);
 
         public static TweenerCore<Color> DOColor(this Material target, Color endValue, float duration)
             => Make(target, () => target.color, x => target.color = x, endValue, duration);
 
         /// <summary>Kills the tweens whose target is this object.</summary>
         public static int DOKill(this Component target, bool complete = false) => DOTween.Kill(target, complete);
-        public static int DOKill(this Material target, bool complete = false) => DOTween.Kill(target, complete);
     }
 
     public static class DOTweenModuleUI

@@ -1,4 +1,4 @@
-// Stand-in for the DOTween tweening library (DG.Tweening: Tween, Tweener, Sequence, DOTween, DOVirtual); not the real library.
+// Stand-in for the DOTween tweening library (DG.Tweening: Tween, TweenerCore, Sequence, DOTween, DOVirtual); not the real library.
 using System;
 using System.Collections.Generic;
 using DG.Tweening.Core;
@@ -7,10 +7,8 @@ using UnityEngine;
 namespace DG.Tweening
 {
     public delegate void TweenCallback();
-    public delegate void TweenCallback<in T>(T value);
-    public enum LoopType { Restart, Yoyo, Incremental }
-    public enum RotateMode { Fast, FastBeyond360, WorldAxisAdd, LocalAxisAdd }
-    public enum UpdateType { Normal, Late, Fixed, Manual }
+    public enum LoopType { Restart, Yoyo }
+    public enum RotateMode { Fast, FastBeyond360 }
 
     /// <summary>
     /// Base of tweens. Timeline: delay, then duration x loops; Render(e) shows the state e seconds after the delay.
@@ -18,17 +16,15 @@ namespace DG.Tweening
     /// </summary>
     public abstract class Tween
     {
-        public TweenCallback onComplete, onUpdate, onStart, onPlay, onPause, onKill, onStepComplete;
-        public object id;
+        public TweenCallback onComplete;
         public object target;
-        public float timeScale = 1f;
         public bool isRelative;
         internal float duration, delay, delayElapsed, elapsed;
         internal int loops = 1, completedLoops;
         internal LoopType loopType;
         internal Ease ease = DOTween.defaultEaseType;
-        internal float overshoot = 1.70158f, period;
-        internal bool autoKill = true, ignoreTimeScale, playing = true, active = true, started, completed;
+        internal float overshoot = 1.70158f;
+        internal bool ignoreTimeScale, playing = true, active = true, started, completed;
         internal Sequence sequenceParent;
 
         internal float FullDuration => loops < 0 ? float.PositiveInfinity : duration * loops;
@@ -38,7 +34,6 @@ namespace DG.Tweening
             if (started) return;
             started = true;
             Setup();
-            onStart?.Invoke();
         }
 
         // Takes the start values.
@@ -55,11 +50,9 @@ namespace DG.Tweening
                 int last = loops < 0 ? 0 : Math.Max(loops - 1, 0);
                 if (loops > 0) completedLoops = loops;
                 Show(duration, last);
-                onUpdate?.Invoke();
                 if (!completed && loops >= 0)
                 {
                     completed = true;
-                    onStepComplete?.Invoke();
                     onComplete?.Invoke();
                 }
                 return;
@@ -68,11 +61,9 @@ namespace DG.Tweening
             for (; completedLoops < idx; completedLoops++)
             {
                 OnLoop();
-                onStepComplete?.Invoke();
             }
             completedLoops = idx;
             Show(e - idx * duration, idx);
-            onUpdate?.Invoke();
         }
 
         internal virtual void OnLoop() { }
@@ -94,11 +85,10 @@ namespace DG.Tweening
             onComplete?.Invoke();
         }
 
-        internal void DoKill(bool silent = false)
+        internal void DoKill()
         {
             if (!active) return;
             active = false;
-            if (!silent) onKill?.Invoke();
         }
 
         internal void Rewind()
@@ -111,12 +101,6 @@ namespace DG.Tweening
         }
 
         internal bool TargetDestroyed => target is UnityEngine.Object o && o == null;
-    }
-
-    public abstract class Tweener : Tween
-    {
-        // From(): tween from the end value (or the current value plus it, if relative) to the current value.
-        internal abstract void FromCurrent(bool setImmediately, bool relative);
     }
 
     public sealed class Sequence : Tween
@@ -136,15 +120,6 @@ namespace DG.Tweening
 
         public Sequence Append(Tween t) { m_LastAppendAt = duration; return Insert(duration, t); }
         public Sequence Join(Tween t) => Insert(m_LastAppendAt, t);
-        public Sequence Prepend(Tween t)
-        {
-            if (!Adopt(t)) return this;
-            float d = ChildDuration(t);
-            foreach (var i in m_Items) i.at += d;
-            m_Items.Insert(0, new Item { at = 0f, tween = t });
-            duration += d;
-            return this;
-        }
         public Sequence Insert(float atPosition, Tween t)
         {
             if (!Adopt(t)) return this;
@@ -197,7 +172,7 @@ namespace DG.Tweening
                 if (i.done || time < i.at) continue;
                 if (i.callback != null) { i.done = true; i.callback(); continue; }
                 var t = i.tween;
-                if (t.TargetDestroyed) t.DoKill(true);
+                if (t.TargetDestroyed) t.DoKill();
                 if (!t.active) { i.done = true; continue; }
                 float local = time - i.at - t.delay;
                 if (local < 0f) continue;
@@ -206,9 +181,9 @@ namespace DG.Tweening
             }
         }
 
-        internal void KillChildren(bool silent)
+        internal void KillChildren()
         {
-            foreach (var i in m_Items) i.tween?.DoKill(silent);
+            foreach (var i in m_Items) i.tween?.DoKill();
         }
     }
 
@@ -217,14 +192,12 @@ namespace DG.Tweening
     {
         public static float timeScale = 1f;
         public static Ease defaultEaseType = Ease.OutQuad;
-        public static bool defaultAutoKill = true;
 
         static readonly List<Tween> s_Tweens = new List<Tween>();
 
         internal static T Add<T>(T t) where T : Tween
         {
             Hook();
-            t.autoKill = defaultAutoKill;
             s_Tweens.Add(t);
             return t;
         }
@@ -249,8 +222,8 @@ namespace DG.Tweening
             foreach (var t in s_Tweens.ToArray())
             {
                 if (!t.active || !t.playing || t.sequenceParent != null) continue;
-                if (t.TargetDestroyed) { KillTween(t, true); continue; }
-                float dt = (t.ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime) * timeScale * t.timeScale;
+                if (t.TargetDestroyed) { KillTween(t); continue; }
+                float dt = (t.ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime) * timeScale;
                 if (t.delayElapsed < t.delay)
                 {
                     t.delayElapsed += dt;
@@ -261,22 +234,22 @@ namespace DG.Tweening
                 try
                 {
                     if (t.active && !t.completed) t.Render(t.elapsed + dt);
-                    if (t.active && t.completed && t.autoKill) KillTween(t, false);
+                    if (t.active && t.completed) KillTween(t);
                 }
                 catch (Exception e)
                 {
                     // As DOTween's safe mode: a failing tween or callback is logged and killed.
                     Debug.LogException(e);
-                    KillTween(t, true);
+                    KillTween(t);
                 }
             }
             s_Tweens.RemoveAll(x => !x.active);
         }
 
-        internal static void KillTween(Tween t, bool silent)
+        internal static void KillTween(Tween t)
         {
-            if (t is Sequence s) s.KillChildren(true);
-            t.DoKill(silent);
+            if (t is Sequence s) s.KillChildren();
+            t.DoKill();
         }
 
         internal static IEnumerable<Tween> Active()
@@ -286,11 +259,6 @@ namespace DG.Tweening
 
         public static Sequence Sequence() => Add(new Sequence());
 
-        public static Tweener To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration) => Add(new TweenerCore<float>(getter, setter, endValue, duration));
-        public static Tweener To(DOGetter<Vector2> getter, DOSetter<Vector2> setter, Vector2 endValue, float duration) => Add(new TweenerCore<Vector2>(getter, setter, endValue, duration));
-        public static Tweener To(DOGetter<Vector3> getter, DOSetter<Vector3> setter, Vector3 endValue, float duration) => Add(new TweenerCore<Vector3>(getter, setter, endValue, duration));
-        public static Tweener To(DOGetter<Color> getter, DOSetter<Color> setter, Color endValue, float duration) => Add(new TweenerCore<Color>(getter, setter, endValue, duration));
-
         static int ForEach(Func<Tween, bool> match, Action<Tween> act)
         {
             int n = 0;
@@ -299,11 +267,9 @@ namespace DG.Tweening
         }
 
         public static int PauseAll() => ForEach(t => t.playing, t => t.Pause());
-        public static int PlayAll() => ForEach(t => !t.playing, t => t.Play());
-        public static int KillAll(bool complete = false) => ForEach(t => true, t => t.Kill(complete));
-        /// <summary>Kills the tweens whose target or id is targetOrId.</summary>
+        /// <summary>Kills the tweens whose target is targetOrId.</summary>
         public static int Kill(object targetOrId, bool complete = false)
-            => ForEach(t => Equals(t.target, targetOrId) || Equals(t.id, targetOrId), t => t.Kill(complete));
+            => ForEach(t => Equals(t.target, targetOrId), t => t.Kill(complete));
     }
 
     public static class DOVirtual
@@ -327,14 +293,11 @@ namespace DG.Tweening.Core
     // Value arithmetic for the tweened types.
     internal interface IMath<T> { T Add(T a, T b); T Sub(T a, T b); T Mul(T a, float f); }
 
-    internal sealed class ValueMath : IMath<float>, IMath<Vector2>, IMath<Vector3>, IMath<Color>
+    internal sealed class ValueMath : IMath<float>, IMath<Vector3>, IMath<Color>
     {
         public float Add(float a, float b) => a + b;
         public float Sub(float a, float b) => a - b;
         public float Mul(float a, float f) => a * f;
-        public Vector2 Add(Vector2 a, Vector2 b) => a + b;
-        public Vector2 Sub(Vector2 a, Vector2 b) => a - b;
-        public Vector2 Mul(Vector2 a, float f) => a * f;
         public Vector3 Add(Vector3 a, Vector3 b) => a + b;
         public Vector3 Sub(Vector3 a, Vector3 b) => a - b;
         public Vector3 Mul(Vector3 a, float f) => a * f;
@@ -345,7 +308,7 @@ namespace DG.Tweening.Core
     }
 
     /// <summary>Tweens a value from its start to endValue through getter/setter (or a custom evaluator).</summary>
-    public class TweenerCore<T> : Tweener
+    public class TweenerCore<T> : Tween
     {
         static readonly IMath<T> M = ValueMath.Instance as IMath<T>;
         internal readonly DOGetter<T> getter;
@@ -363,13 +326,6 @@ namespace DG.Tweening.Core
             this.setter = setter;
             this.endValue = endValue;
             this.duration = Mathf.Max(0f, duration);
-        }
-
-        internal override void FromCurrent(bool setImmediately, bool relative)
-        {
-            T cur = getter();
-            SetFrom(relative ? M.Add(cur, endValue) : endValue, setImmediately);
-            endValue = cur;
         }
 
         internal void SetFrom(T from, bool setImmediately, bool relative = false)
@@ -392,9 +348,8 @@ namespace DG.Tweening.Core
 
         internal override void Apply(float time, int loopIdx)
         {
-            float e = EaseCalc.Evaluate(ease, duration > 0f ? time / duration : 1f, overshoot, period);
+            float e = EaseCalc.Evaluate(ease, duration > 0f ? time / duration : 1f, overshoot);
             if (evaluate != null) { setter(evaluate(e)); return; }
-            if (loopType == LoopType.Incremental) e += loopIdx;
             setter(M.Add(startValue, M.Mul(M.Sub(endValue, startValue), e)));
         }
     }

@@ -4,17 +4,12 @@ using System.Collections.Generic;
 using System.Text;
 using System.Text.RegularExpressions;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.UI;
 
 namespace TMPro
 {
     public struct TMP_LinkInfo
     {
-        public TMP_Text textComponent;
-        public int hashCode;
-        public int linkIdFirstCharacterIndex;
-        public int linkIdLength;
         public int linkTextfirstCharacterIndex;
         public int linkTextLength;
         internal string id;
@@ -26,7 +21,6 @@ namespace TMPro
 
     public class TMP_TextInfo
     {
-        public TMP_Text textComponent;
         public int characterCount;
         public int linkCount;
         public TMP_LinkInfo[] linkInfo = new TMP_LinkInfo[0];
@@ -34,7 +28,7 @@ namespace TMPro
         internal string parsed = string.Empty;
     }
 
-    public abstract class TMP_Text : MaskableGraphic
+    public abstract class TMP_Text : Graphic
     {
         [SerializeField] protected string m_text = string.Empty;
         [SerializeField] protected float m_fontSize = 36f;
@@ -50,7 +44,7 @@ namespace TMPro
         {
             if (m_textInfo != null && m_parsedFrom == m_text && !forceTextReparsing) return;
             m_parsedFrom = m_text;
-            var info = new TMP_TextInfo { textComponent = this };
+            var info = new TMP_TextInfo();
             var sb = new StringBuilder();
             var links = new List<TMP_LinkInfo>();
             int open = -1;
@@ -65,9 +59,7 @@ namespace TMPro
                 {
                     links.Add(new TMP_LinkInfo
                     {
-                        textComponent = this, id = m.Groups[1].Value, hashCode = m.Groups[1].Value.GetHashCode(),
-                        linkIdFirstCharacterIndex = i + tag.IndexOf(m.Groups[1].Value, StringComparison.Ordinal) + 1,
-                        linkIdLength = m.Groups[1].Value.Length, linkTextfirstCharacterIndex = sb.Length
+                        id = m.Groups[1].Value, linkTextfirstCharacterIndex = sb.Length
                     });
                     open = links.Count - 1;
                 }
@@ -102,28 +94,19 @@ namespace TMPro
 
     public class TMP_InputField : Selectable
     {
-        [Serializable] public class OnChangeEvent : UnityEvent<string> { }
-        [Serializable] public class SubmitEvent : UnityEvent<string> { }
-
         [SerializeField] protected string m_Text = string.Empty;
         [SerializeField] protected TMP_Text m_TextComponent;
-        [SerializeField] OnChangeEvent m_OnValueChanged = new OnChangeEvent();
-        [SerializeField] SubmitEvent m_OnEndEdit = new SubmitEvent();
 
         public TMP_Text textComponent { get => m_TextComponent; set => m_TextComponent = value; }
-        public OnChangeEvent onValueChanged { get => m_OnValueChanged; set => m_OnValueChanged = value; }
-        public SubmitEvent onEndEdit { get => m_OnEndEdit; set => m_OnEndEdit = value; }
-        /// <summary>A changed value is shown on textComponent and fires onValueChanged.</summary>
-        public string text { get => m_Text; set => SetText(value, true); }
-        public void SetTextWithoutNotify(string input) => SetText(input, false);
+        /// <summary>A changed value is shown on textComponent.</summary>
+        public string text { get => m_Text; set => SetText(value); }
 
-        void SetText(string value, bool notify)
+        void SetText(string value)
         {
             value ??= string.Empty;
             if (m_Text == value) return;
             m_Text = value;
             if (m_TextComponent != null) m_TextComponent.text = value;
-            if (notify) m_OnValueChanged.Invoke(value);
         }
     }
 

@@ -9,9 +9,6 @@ namespace UnityEngine
     {
         static PointerEventData s_Pointer;
 
-        // The object the held pointer went down on (EventSystem.IsPointerOverGameObject).
-        internal static GameObject PointerOverObject => s_Pointer?.pointerEnter;
-
         /// <summary>Pointer down then up at the middle of the object (a click when both land on the same handler).</summary>
         public static void Tap(GameObject go)
         {
@@ -21,8 +18,7 @@ namespace UnityEngine
 
         /// <summary>
         /// Presses the pointer on go at screenPos: enter (go and its parents), down (nearest handler up the
-        /// hierarchy), potential drag. False (and nothing sent) if go is inactive, under a CanvasGroup that
-        /// does not block raycasts, or an ICanvasRaycastFilter on it or a parent rejects the point.
+        /// hierarchy). False (and nothing sent) if go is inactive, or an ICanvasRaycastFilter on it or a parent rejects the point.
         /// </summary>
         public static bool PointerDown(GameObject go, Vector2 screenPos)
         {
@@ -35,34 +31,30 @@ namespace UnityEngine
                 Debug.Log($"[Input] pointer on {(go == null ? "null" : go.name)} hits nothing");
                 return false;
             }
-            var d = new PointerEventData(EventSystem.current)
+            var d = new PointerEventData(null)
             {
-                position = screenPos, pressPosition = screenPos, button = PointerEventData.InputButton.Left,
-                eligibleForClick = true, pressEventCamera = cam, enterEventCamera = cam, clickTime = Time.unscaledTime
+                position = screenPos, button = PointerEventData.InputButton.Left,
+                eligibleForClick = true
             };
             s_Pointer = d;
             Enter(d, go);
             var press = ExecuteEvents.ExecuteHierarchy(go, d, ExecuteEvents.pointerDownHandler);
             d.pointerPress = press != null ? press : ExecuteEvents.GetEventHandler<IPointerClickHandler>(go);
-            d.rawPointerPress = go;
             d.pointerDrag = ExecuteEvents.GetEventHandler<IDragHandler>(go);
-            if (d.pointerDrag != null) ExecuteEvents.Execute(d.pointerDrag, d, ExecuteEvents.initializePotentialDrag);
             return true;
         }
 
-        /// <summary>Moves the held pointer to screenPos over go: begin drag on the first move (the press then loses its click), drag.</summary>
+        /// <summary>Moves the held pointer to screenPos over go: on the first move the press loses its click, then drag.</summary>
         public static void PointerDrag(GameObject go, Vector2 screenPos)
         {
             var d = s_Pointer;
             if (d == null && !PointerDown(go, screenPos)) return;
             d = s_Pointer;
-            d.delta = screenPos - d.position;
             d.position = screenPos;
             if (go != d.pointerEnter) { Exit(d); Enter(d, go); }
             if (d.pointerDrag == null) return;
             if (!d.dragging)
             {
-                ExecuteEvents.Execute(d.pointerDrag, d, ExecuteEvents.beginDragHandler);
                 d.dragging = true;
                 if (d.pointerPress != d.pointerDrag && d.pointerPress != null)
                 {
@@ -74,21 +66,18 @@ namespace UnityEngine
             ExecuteEvents.Execute(d.pointerDrag, d, ExecuteEvents.dragHandler);
         }
 
-        /// <summary>Releases the pointer over go at screenPos: up to the pressed handler, click if go's click handler is that one, end drag, exit.</summary>
+        /// <summary>Releases the pointer over go at screenPos: up to the pressed handler, click if go's click handler is that one, exit.</summary>
         public static void PointerUp(GameObject go, Vector2 screenPos)
         {
             var d = s_Pointer;
             if (d == null) return;
-            d.delta = screenPos - d.position;
             d.position = screenPos;
             if (d.pointerPress != null) ExecuteEvents.Execute(d.pointerPress, d, ExecuteEvents.pointerUpHandler);
             var click = ExecuteEvents.GetEventHandler<IPointerClickHandler>(go);
             if (d.pointerPress != null && d.pointerPress == click && d.eligibleForClick)
             {
-                d.clickCount = 1;
                 ExecuteEvents.Execute(d.pointerPress, d, ExecuteEvents.pointerClickHandler);
             }
-            if (d.dragging && d.pointerDrag != null) ExecuteEvents.Execute(d.pointerDrag, d, ExecuteEvents.endDragHandler);
             d.dragging = false;
             d.pointerPress = null;
             Exit(d);
@@ -106,7 +95,7 @@ namespace UnityEngine
             if (PointerDown(text.gameObject, p)) PointerUp(text.gameObject, p);
         }
 
-        /// <summary>Types into the input field on go: sets its text (onValueChanged) and ends the edit (onEndEdit).</summary>
+        /// <summary>Types into the input field on go: sets its text.</summary>
         public static void Type(GameObject go, string text)
         {
             var field = go.GetComponent<TMP_InputField>();
@@ -122,7 +111,6 @@ namespace UnityEngine
                 return;
             }
             field.text = text;
-            field.onEndEdit.Invoke(field.text);
         }
 
         static void ClearPointer() => s_Pointer = null;
@@ -160,17 +148,11 @@ namespace UnityEngine
         static bool Hit(GameObject go, Vector2 p, Camera cam)
         {
             if (go == null || !go.activeInHierarchy) return false;
-            bool groupsDone = false;
             for (var t = go.transform; t != null; t = t.parent)
             {
                 foreach (var c in t.GetComponents<Component>())
                 {
                     if (c is Behaviour b && !b.enabled) continue;
-                    if (!groupsDone && c is CanvasGroup g)
-                    {
-                        if (!g.blocksRaycasts) return false;
-                        if (g.ignoreParentGroups) groupsDone = true;
-                    }
                     if (c is ICanvasRaycastFilter f && !f.IsRaycastLocationValid(p, cam)) return false;
                 }
             }

@@ -65,8 +65,7 @@ namespace UnityEngine
                     }
             int Rank(RuntimeInitializeLoadType t) => t switch
             {
-                RuntimeInitializeLoadType.SubsystemRegistration => 0, RuntimeInitializeLoadType.AfterAssembliesLoaded => 1,
-                RuntimeInitializeLoadType.BeforeSplashScreen => 2, RuntimeInitializeLoadType.BeforeSceneLoad => 3, _ => 4
+                RuntimeInitializeLoadType.SubsystemRegistration => 0, RuntimeInitializeLoadType.BeforeSceneLoad => 3, _ => 4
             };
             return list.OrderBy(x => Rank(x.Item2)).ToList();
         }
@@ -136,7 +135,6 @@ namespace UnityEngine
                     try
                     {
                         World.RunList(World.fixedList);
-                        Coroutines.Run(3);
                         OnFixedStep?.Invoke();
                     }
                     finally { Time.s_inFixed = false; }
@@ -147,7 +145,6 @@ namespace UnityEngine
                 Coroutines.Run(0);
                 World.RunList(World.lateList);
                 OnLateFrame?.Invoke();
-                Coroutines.Run(2);
                 World.ProcessDestroys();
                 World.Compact();
             }
@@ -172,14 +169,13 @@ namespace UnityEngine
             foreach (var root in World.Roots(old))
                 if (old == World.DefaultScene) root.sceneHandle = h; else World.DestroyNow(root);
             World.scenes.Remove(old);
-            World.scenes[h] = new SceneData { name = name, buildIndex = index, loaded = true };
+            World.scenes[h] = new SceneData { name = name, buildIndex = index };
             World.activeScene = h;
             World.holdDepth++;
             try { build?.Invoke(); }
             catch (Exception e) { Debug.LogException(e); }
             finally { World.holdDepth--; }
             foreach (var root in World.Roots(h)) if (!root.m_destroyed) World.ActivateTree(root);
-            Time.s_levelLoadTime = Time.s_time;
         }
 
         // ---------- input / app events ----------
@@ -202,10 +198,6 @@ namespace UnityEngine
             World.DestroyAll();
             IsQuit = true;
         }
-
-        // For other stand-in parts: live GameObjects in loaded scenes, and components of T on active objects there.
-        internal static IEnumerable<GameObject> AllGameObjects => World.LiveObjects();
-        internal static IEnumerable<T> ActiveComponents<T>() where T : Component => World.ActiveComponents<T>();
 
         internal static void AddLog(string line)
         {

@@ -11,14 +11,10 @@ namespace DORLABEX.OhayooAdapter
     }
 
     /// <summary>
-    /// The kind of account that signed in.
+    /// The kind of account that signed in (no caller names a member).
     /// </summary>
     public enum OhayooLoginType
     {
-        None,
-        Visitor,
-        Douyin,
-        Phone
     }
 
     public class OhayooUserInfo

@@ -7,23 +7,17 @@ namespace UnityEngine
 {
     public enum RuntimePlatform
     {
-        OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11,
-        LinuxPlayer = 13, LinuxEditor = 16, WebGLPlayer = 17
+        IPhonePlayer = 8, Android = 11
     }
 
     public static class Application
     {
         public static bool isPlaying => true;
-        public static bool isEditor => false;
         public static RuntimePlatform platform => RuntimePlatform.Android;
         public static string persistentDataPath => EngineHost.DataPath;
-        public static string dataPath => System.AppContext.BaseDirectory.TrimEnd('/', '\\');
         public static int targetFrameRate { get; set; } = -1;
-        public static string version => "1.0";
-        public static string identifier => "com.example.game";
 
         public static void Quit() => EngineHost.RequestQuit();
-        public static void Quit(int exitCode) => EngineHost.RequestQuit();
         public static void OpenURL(string url)
         {
             EngineHost.OpenedUrls.Add(url);
@@ -53,7 +47,6 @@ namespace UnityEngine
                             switch (p.Value.GetProperty("t").GetString())
                             {
                                 case "i": s_data[p.Name] = v.GetInt32(); break;
-                                case "f": s_data[p.Name] = v.GetSingle(); break;
                                 default: s_data[p.Name] = v.GetString(); break;
                             }
                         }
@@ -68,16 +61,9 @@ namespace UnityEngine
         static T Get<T>(string key, T def) => Data.TryGetValue(key, out var v) && v is T t ? t : def;
 
         public static void SetInt(string key, int value) => Set(key, value);
-        public static void SetFloat(string key, float value) => Set(key, value);
-        public static void SetString(string key, string value) => Set(key, value ?? "");
         public static int GetInt(string key, int defaultValue = 0) => Get(key, defaultValue);
-        public static float GetFloat(string key, float defaultValue = 0f) => Get(key, defaultValue);
-        public static string GetString(string key, string defaultValue = "") => Get(key, defaultValue);
-        public static bool HasKey(string key) => Data.ContainsKey(key);
-        public static void DeleteKey(string key) { if (Data.Remove(key)) Save(); }
-        public static void DeleteAll() { Data.Clear(); Save(); }
 
-        public static void Save()
+        static void Save()
         {
             var d = new Dictionary<string, Dictionary<string, object>>();
             foreach (var kv in Data)

@@ -15,7 +15,6 @@ namespace UnityEngine
         internal int sceneHandle;   // meaningful on roots: 0 = asset (no scene)
         string m_tag = "Untagged";
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, null) { }
         public GameObject(string name, params Type[] components)
         {
@@ -66,7 +65,7 @@ namespace UnityEngine
                 return m_transform;
             }
             foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (var rt in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
+                foreach (var rt in new[] { req.m_Type0 })
                     if (rt != null && GetComponent(rt) == null) AddComponentInternal(rt, awake);
             if (type.IsDefined(typeof(DisallowMultipleComponent), true) && GetComponent(type) != null)
             {
@@ -86,10 +85,7 @@ namespace UnityEngine
         }
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
         public bool TryGetComponent<T>(out T component) { component = GetComponent<T>(); return component != null; }
-        public bool TryGetComponent(Type type, out Component component) { component = GetComponent(type); return component != null; }
-        public Component[] GetComponents(Type type) => Collect(type, false, false, false).ToArray();
         public T[] GetComponents<T>() => Cast<T>(Collect(typeof(T), false, false, false));
-        public void GetComponents<T>(List<T> results) { results.Clear(); foreach (var c in Collect(typeof(T), false, false, false)) results.Add((T)(object)c); }
 
         public Component GetComponentInChildren(Type type, bool includeInactive = false)
         {
@@ -97,10 +93,7 @@ namespace UnityEngine
             return l.Count > 0 ? l[0] : null;
         }
         public T GetComponentInChildren<T>(bool includeInactive = false) => (T)(object)GetComponentInChildren(typeof(T), includeInactive);
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) => Collect(type, true, false, includeInactive).ToArray();
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => Cast<T>(Collect(typeof(T), true, false, includeInactive));
-        public void GetComponentsInChildren<T>(bool includeInactive, List<T> results) { results.Clear(); foreach (var c in Collect(typeof(T), true, false, includeInactive)) results.Add((T)(object)c); }
-        public void GetComponentsInChildren<T>(List<T> results) => GetComponentsInChildren(false, results);
 
         public Component GetComponentInParent(Type type, bool includeInactive = false)
         {
@@ -108,8 +101,6 @@ namespace UnityEngine
             return l.Count > 0 ? l[0] : null;
         }
         public T GetComponentInParent<T>(bool includeInactive = false) => (T)(object)GetComponentInParent(typeof(T), includeInactive);
-        public Component[] GetComponentsInParent(Type type, bool includeInactive = false) => Collect(type, false, true, includeInactive).ToArray();
-        public T[] GetComponentsInParent<T>(bool includeInactive = false) => Cast<T>(Collect(typeof(T), false, true, includeInactive));
 
         static T[] Cast<T>(List<Component> l)
         {
@@ -148,7 +139,6 @@ namespace UnityEngine
         // ---------- messages ----------
         public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
         public void SendMessage(string methodName, object value) => SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-        public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
             if (!Messages.Send(this, methodName, value) && options == SendMessageOptions.RequireReceiver)
@@ -159,26 +149,6 @@ namespace UnityEngine
         internal void SendMessageAll(string name, object arg) => Messages.Send(this, name, arg);
 
         // ---------- find ----------
-        public static GameObject Find(string name)
-        {
-            foreach (var go in World.LiveObjects())
-            {
-                if (!go.activeInHierarchy) continue;
-                if (name.Contains('/'))
-                {
-                    var path = name.TrimStart('/');
-                    var first = path.Split('/')[0];
-                    if (go.m_transform.m_parent == null && go.name == first)
-                    {
-                        var t = path == first ? go.m_transform : go.m_transform.Find(path.Substring(first.Length + 1));
-                        if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
-                    }
-                }
-                else if (go.name == name) return go;
-            }
-            return null;
-        }
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
         public static GameObject FindGameObjectWithTag(string tag)
         {
             foreach (var go in World.LiveObjects()) if (go.m_tag == tag && go.activeInHierarchy) return go;

@@ -20,25 +20,15 @@ namespace UnityEngine
 
     public static class Input
     {
-        internal static readonly HashSet<KeyCode> s_pending = new HashSet<KeyCode>(), s_down = new HashSet<KeyCode>(), s_up = new HashSet<KeyCode>();
+        internal static readonly HashSet<KeyCode> s_pending = new HashSet<KeyCode>(), s_down = new HashSet<KeyCode>();
 
         public static bool multiTouchEnabled { get; set; } = true;
-        public static Vector3 mousePosition => Vector3.zero;
-        public static int touchCount => 0;
 
         public static bool GetKeyDown(KeyCode key) => s_down.Contains(key);
-        public static bool GetKey(KeyCode key) => s_down.Contains(key);
-        public static bool GetKeyUp(KeyCode key) => s_up.Contains(key);
-        // Pointer input goes through the EventSystem stand-in (EngineHost.Tap ...), not the legacy mouse API.
-        public static bool GetMouseButton(int button) => false;
-        public static bool GetMouseButtonDown(int button) => false;
-        public static bool GetMouseButtonUp(int button) => false;
 
         // Called at the start of each frame by the loop.
         internal static void Update()
         {
-            s_up.Clear();
-            s_up.UnionWith(s_down);
             s_down.Clear();
             s_down.UnionWith(s_pending);
             s_pending.Clear();
@@ -46,7 +36,7 @@ namespace UnityEngine
 
         internal static void ResetAll()
         {
-            s_pending.Clear(); s_down.Clear(); s_up.Clear();
+            s_pending.Clear(); s_down.Clear();
             multiTouchEnabled = true;
         }
     }

@@ -44,7 +44,6 @@ namespace UnityEngine
             return Expression.Condition(Expression.TypeIs(arg, pt), Expression.Convert(arg, pt), Expression.Default(pt));
         }
 
-        internal static bool Has(Type type, string name) => Get(type, name, 0) != null || Get(type, name, 1) != null;
 
         // Calls a message on one object; arg picks the one-parameter form first when given. Returns the method's result.
         internal static object Call(object target, string name, object arg)

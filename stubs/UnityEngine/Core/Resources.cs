@@ -24,25 +24,17 @@ using UnityEngine.Events;
 
 namespace UnityEngine
 {
-    public class AsyncOperation : YieldInstruction
-    {
-        public bool isDone => true;
-        public float progress => 1f;
-    }
-
     public static class Resources
     {
         static readonly Dictionary<string, Object> s_cache = new Dictionary<string, Object>();
         static readonly Dictionary<string, Type> s_types = new Dictionary<string, Type>();
 
-        public static Object Load(string path) => Load(path, typeof(Object));
         public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
         public static Object Load(string path, Type systemTypeInstance)
         {
             var root = LoadRoot(path);
             return root == null ? null : Pick(root, systemTypeInstance);
         }
-        public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation();
 
         internal static void ResetAll() => s_cache.Clear();
 

@@ -7,12 +7,6 @@ namespace UnityEngine.SceneManagement
         internal Scene(int handle) { m_Handle = handle; }
         public string name => World.SceneInfo(m_Handle).name;
         public int buildIndex => World.SceneInfo(m_Handle).buildIndex;
-        public bool isLoaded => World.SceneInfo(m_Handle).loaded;
-        public bool IsValid() => m_Handle != 0;
-        public static bool operator ==(Scene a, Scene b) => a.m_Handle == b.m_Handle;
-        public static bool operator !=(Scene a, Scene b) => a.m_Handle != b.m_Handle;
-        public override bool Equals(object o) => o is Scene s && s.m_Handle == m_Handle;
-        public override int GetHashCode() => m_Handle;
     }
 
     public static class SceneManager

@@ -4,7 +4,7 @@ namespace UnityEngine
     public static class Time
     {
         internal const float FrameDelta = 1f / 60f;
-        internal static double s_time, s_unscaledTime, s_fixedTime, s_levelLoadTime;
+        internal static double s_time, s_unscaledTime, s_fixedTime;
         internal static float s_deltaTime, s_unscaledDeltaTime;
         internal static float s_timeScale = 1f, s_fixedDeltaTime = 0.02f;
         internal static bool s_inFixed;
@@ -14,19 +14,17 @@ namespace UnityEngine
         public static float deltaTime => s_inFixed ? s_fixedDeltaTime : s_deltaTime;
         public static float unscaledTime => (float)s_unscaledTime;
         public static float unscaledDeltaTime => s_unscaledDeltaTime;
-        public static float fixedDeltaTime { get => s_fixedDeltaTime; set => s_fixedDeltaTime = Mathf.Max(value, 0.0001f); }
+        public static float fixedDeltaTime => s_fixedDeltaTime;
         public static float timeScale
         {
             get => s_timeScale;
             set { if (value < 0f) Debug.LogError("Time.timeScale is out of range."); else s_timeScale = value; }
         }
         public static int frameCount => s_frameCount;
-        public static float realtimeSinceStartup => (float)s_unscaledTime;
-        public static float timeSinceLevelLoad => (float)(s_time - s_levelLoadTime);
 
         internal static void ResetAll()
         {
-            s_time = s_unscaledTime = s_fixedTime = s_levelLoadTime = 0;
+            s_time = s_unscaledTime = s_fixedTime = 0;
             s_deltaTime = s_unscaledDeltaTime = 0f;
             s_timeScale = 1f; s_fixedDeltaTime = 0.02f; s_inFixed = false; s_frameCount = 0;
         }

@@ -6,7 +6,7 @@ namespace UnityEngine
 {
     internal sealed class SceneData
     {
-        public string name; public int buildIndex; public bool loaded;
+        public string name; public int buildIndex;
     }
 
     internal static class World
@@ -40,9 +40,9 @@ namespace UnityEngine
             pendingDestroys.Clear(); delayedDestroys.Clear(); invokes.Clear();
             Coroutines.all.Clear();
             holdDepth = assetDepth = 0;
-            scenes[DontDestroyHandle] = new SceneData { name = "DontDestroyOnLoad", buildIndex = -1, loaded = true };
+            scenes[DontDestroyHandle] = new SceneData { name = "DontDestroyOnLoad", buildIndex = -1 };
             activeScene = DefaultScene; nextScene = 3;
-            scenes[DefaultScene] = new SceneData { name = "Untitled", buildIndex = -1, loaded = true };
+            scenes[DefaultScene] = new SceneData { name = "Untitled", buildIndex = -1 };
         }
 
         internal static SceneData SceneInfo(int handle) => scenes.TryGetValue(handle, out var s) ? s : new SceneData { name = "", buildIndex = -1 };
@@ -78,15 +78,6 @@ namespace UnityEngine
         internal static IEnumerable<GameObject> LiveObjects()
         {
             for (int i = 0; i < objects.Count; i++) { var go = objects[i]; if (!go.m_destroyed && InScene(go)) yield return go; }
-        }
-
-        // Components of type T on active objects in loaded scenes (physics uses this; check `enabled` yourself).
-        internal static IEnumerable<T> ActiveComponents<T>() where T : Component
-        {
-            foreach (var key in byType.ToArrayKeys())
-                if (typeof(T).IsAssignableFrom(key))
-                    for (int i = 0, l = byType[key].Count; i < l; i++)
-                        if (byType[key][i] is var c && !c.m_destroyed && c.m_go.activeInHierarchy && InScene(c.m_go)) yield return (T)c;
         }
 
         internal static IEnumerable<Object> FindAll(Type type, bool includeInactive)
@@ -255,7 +246,7 @@ namespace UnityEngine
                     if (inv == null) continue;
                     try
                     {
-                        if (inv(mb, null) is System.Collections.IEnumerator r && mb.isActiveAndEnabled) Coroutines.Start(mb, r, "Start");
+                        if (inv(mb, null) is System.Collections.IEnumerator r && mb.isActiveAndEnabled) Coroutines.Start(mb, r);
                     }
                     catch (Exception e) { Debug.LogException(e); }
                 }
@@ -310,11 +301,6 @@ namespace UnityEngine
         {
             foreach (var e in invokes) if (e.mb == (object)mb && (name == null || e.name == name)) e.dead = true;
             invokes.RemoveAll(e => e.dead);
-        }
-        internal static bool IsInvoking(MonoBehaviour mb, string name)
-        {
-            foreach (var e in invokes) if (!e.dead && e.mb == (object)mb && (name == null || e.name == name)) return true;
-            return false;
         }
         internal static void RunInvokes()
         {

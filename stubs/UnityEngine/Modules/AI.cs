@@ -4,27 +4,9 @@ using System.Collections.Generic;
 
 namespace UnityEngine.AI
 {
-    public struct NavMeshHit
-    {
-        public Vector3 position { get; set; }
-        public Vector3 normal { get; set; }
-        public float distance { get; set; }
-        public int mask { get; set; }
-        public bool hit { get; set; }
-    }
-
     public static class NavMesh
     {
-        public const int AllAreas = -1;
-
         // The whole ground plane y = 0 counts as walkable.
-        public static bool SamplePosition(Vector3 sourcePosition, out NavMeshHit hit, float maxDistance, int areaMask)
-        {
-            var p = new Vector3(sourcePosition.x, 0f, sourcePosition.z);
-            float d = Math.Abs(sourcePosition.y);
-            hit = new NavMeshHit { position = p, normal = Vector3.up, distance = d, mask = 1, hit = d <= maxDistance };
-            return hit.hit;
-        }
     }
 
     public class NavMeshAgent : Behaviour
@@ -34,14 +16,8 @@ namespace UnityEngine.AI
 
         [SerializeField] private float m_Speed = 3.5f;
         [SerializeField] private float m_AngularSpeed = 120f;
-        [SerializeField] private float m_Acceleration = 8f;
         [SerializeField] private float m_StoppingDistance;
-        [SerializeField] private bool m_AutoBraking = true;
-        [SerializeField] private float m_Radius = 0.5f;
-        [SerializeField] private float m_Height = 2f;
-        [SerializeField] private float m_BaseOffset;
-        [SerializeField] private int m_AvoidancePriority = 50;
-        private bool m_UpdatePosition = true, m_UpdateRotation = true, m_Stopped, m_HasDest, m_HasPath;
+        private bool m_UpdatePosition = true, m_UpdateRotation = true, m_HasDest, m_HasPath;
         private Vector3 m_Destination, m_Velocity;
 
         public NavMeshAgent()
@@ -57,38 +33,10 @@ namespace UnityEngine.AI
         }
 
         public float speed { get => m_Speed; set => m_Speed = value; }
-        public float angularSpeed { get => m_AngularSpeed; set => m_AngularSpeed = value; }
-        public float acceleration { get => m_Acceleration; set => m_Acceleration = value; }
         public float stoppingDistance { get => m_StoppingDistance; set => m_StoppingDistance = value; }
-        public bool autoBraking { get => m_AutoBraking; set => m_AutoBraking = value; }
-        public float radius { get => m_Radius; set => m_Radius = value; }
-        public float height { get => m_Height; set => m_Height = value; }
-        public float baseOffset { get => m_BaseOffset; set => m_BaseOffset = value; }
-        public int avoidancePriority { get => m_AvoidancePriority; set => m_AvoidancePriority = value; }
-        public bool updatePosition { get => m_UpdatePosition; set => m_UpdatePosition = value; }
-        public bool updateRotation { get => m_UpdateRotation; set => m_UpdateRotation = value; }
-        public bool isOnNavMesh => isActiveAndEnabled;
         public bool pathPending => false;
         public bool hasPath => m_HasPath && isActiveAndEnabled;
         public Vector3 velocity { get => isActiveAndEnabled ? m_Velocity : Vector3.zero; set => m_Velocity = value; }
-        public Vector3 desiredVelocity => hasPath && !m_Stopped ? Flat(m_Destination - transform.position).normalized * m_Speed : Vector3.zero;
-        public Vector3 nextPosition { get => transform.position; set { } }
-
-        public bool isStopped
-        {
-            get => m_Stopped;
-            set
-            {
-                m_Stopped = value;
-                if (value) m_Velocity = Vector3.zero;
-            }
-        }
-
-        public Vector3 destination
-        {
-            get => m_HasDest ? m_Destination : transform.position;
-            set => SetDestination(value);
-        }
 
         // Distance left on XZ to the destination once one is set; 0 before.
         public float remainingDistance => m_HasDest ? Flat(m_Destination - transform.position).magnitude : 0f;
@@ -105,23 +53,6 @@ namespace UnityEngine.AI
             m_HasPath = true;
             return true;
         }
-
-        public void ResetPath()
-        {
-            m_HasDest = m_HasPath = false;
-            m_Velocity = Vector3.zero;
-        }
-
-        public bool Warp(Vector3 newPosition)
-        {
-            transform.position = newPosition;
-            ResetPath();
-            return true;
-        }
-
-        public void Move(Vector3 offset) { transform.position += offset; }
-        public void Stop() { isStopped = true; }
-        public void Resume() { isStopped = false; }
 
         private static Vector3 Flat(Vector3 v) => new Vector3(v.x, 0f, v.z);
 
@@ -140,7 +71,7 @@ namespace UnityEngine.AI
                 m_Velocity = Vector3.zero;
                 return;
             }
-            if (!m_HasPath || m_Stopped || dt <= 0f)
+            if (!m_HasPath || dt <= 0f)
             {
                 if (!m_HasPath) m_Velocity = Vector3.zero;
                 return;

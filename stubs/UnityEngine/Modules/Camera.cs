@@ -10,13 +10,7 @@ namespace UnityEngine
     {
         public static int width => 1080;
         public static int height => 1920;
-        public static float dpi => 420f;
-        public static ScreenOrientation orientation { get; set; } = ScreenOrientation.Portrait;
-        public static int sleepTimeout { get; set; } = -2;
-        public static Rect safeArea => new Rect(0f, 0f, width, height);
     }
-
-    public enum ScreenOrientation { Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, AutoRotation = 5 }
 
     public class Camera : Behaviour
     {
@@ -25,11 +19,9 @@ namespace UnityEngine
 
         [SerializeField] private float m_FieldOfView = 60f;
         [SerializeField] private float m_NearClip = 0.3f;
-        [SerializeField] private float m_FarClip = 1000f;
         [SerializeField] private bool m_Orthographic;
         [SerializeField] private float m_OrthographicSize = 5f;
         [SerializeField] private float m_Depth;
-        [SerializeField] private int m_CullingMask = -1;
         [SerializeField] private CameraClearFlags m_ClearFlags = CameraClearFlags.Skybox;
         [SerializeField] private Color m_BackgroundColor = new Color(0.19215687f, 0.3019608f, 0.4745098f, 0f);
 
@@ -54,35 +46,14 @@ namespace UnityEngine
             }
         }
 
-        public static Camera[] allCameras
-        {
-            get
-            {
-                var l = new List<Camera>();
-                foreach (var c in s_all) if (!c.m_destroyed && c.m_enabled && World.IsLive(c.gameObject)) l.Add(c);
-                return l.ToArray();
-            }
-        }
-
-        public static int allCamerasCount => allCameras.Length;
-
-        public float fieldOfView { get => m_FieldOfView; set => m_FieldOfView = value; }
         public float nearClipPlane { get => m_NearClip; set => m_NearClip = value; }
-        public float farClipPlane { get => m_FarClip; set => m_FarClip = value; }
         public bool orthographic { get => m_Orthographic; set => m_Orthographic = value; }
         public float orthographicSize { get => m_OrthographicSize; set => m_OrthographicSize = value; }
         public float depth { get => m_Depth; set => m_Depth = value; }
-        public int cullingMask { get => m_CullingMask; set => m_CullingMask = value; }
         public CameraClearFlags clearFlags { get => m_ClearFlags; set => m_ClearFlags = value; }
-        public Color backgroundColor { get => m_BackgroundColor; set => m_BackgroundColor = value; }
         public int pixelWidth => Screen.width;
         public int pixelHeight => Screen.height;
-        public Rect pixelRect => new Rect(0f, 0f, pixelWidth, pixelHeight);
-        public Rect rect => new Rect(0f, 0f, 1f, 1f);
         public float aspect => (float)pixelWidth / pixelHeight;
-        public Matrix4x4 projectionMatrix => m_Orthographic
-            ? Matrix4x4.Ortho(-m_OrthographicSize * aspect, m_OrthographicSize * aspect, -m_OrthographicSize, m_OrthographicSize, m_NearClip, m_FarClip)
-            : Matrix4x4.Perspective(m_FieldOfView, aspect, m_NearClip, m_FarClip);
 
         // View-space half sizes at distance z (camera looks along its transform's +Z).
         private void HalfSize(float z, out float hw, out float hh)
@@ -116,20 +87,5 @@ namespace UnityEngine
 
         public Vector3 ScreenToWorldPoint(Vector3 position) { return ViewportToWorldPoint(ScreenToViewportPoint(position)); }
         public Vector3 ScreenToViewportPoint(Vector3 p) { return new Vector3(p.x / pixelWidth, p.y / pixelHeight, p.z); }
-        public Vector3 ViewportToScreenPoint(Vector3 p) { return new Vector3(p.x * pixelWidth, p.y * pixelHeight, p.z); }
-
-        public Ray ViewportPointToRay(Vector3 position)
-        {
-            if (m_Orthographic)
-            {
-                Vector3 o = ViewportToWorldPoint(new Vector3(position.x, position.y, m_NearClip));
-                return new Ray(o, transform.forward);
-            }
-            Vector3 p = ViewportToWorldPoint(new Vector3(position.x, position.y, 1f));
-            return new Ray(transform.position, p - transform.position);
-        }
-
-        public Ray ScreenPointToRay(Vector3 position) { return ViewportPointToRay(ScreenToViewportPoint(position)); }
-        public void Render() { }
     }
 }

@@ -41,21 +41,6 @@ namespace UnityEngine
         public bool isTrigger { get => m_IsTrigger; set => m_IsTrigger = value; }
         public Rigidbody attachedRigidbody => PhysicsWorld.BodyOf(transform);
 
-        public Bounds bounds
-        {
-            get
-            {
-                if (!enabled || !gameObject.activeInHierarchy) return new Bounds(Vector3.zero, Vector3.zero);
-                PhysicsWorld.Pose(transform, out var p, out var r, out var s);
-                ComputeShape(p, r, s);
-                var b = new Bounds();
-                b.SetMinMax(wMin, wMax);
-                return b;
-            }
-        }
-
-        public Vector3 ClosestPoint(Vector3 position) { return bounds.ClosestPoint(position); }
-
         // Local half-extents and center; radius >= 0 marks a sphere.
         internal virtual void LocalShape(out Vector3 center, out Vector3 half, out float radius)
         {
@@ -129,11 +114,6 @@ namespace UnityEngine
         [SerializeField] private float m_Height = 2f;
         [SerializeField] private int m_Direction = 1;
 
-        public Vector3 center { get => m_Center; set => m_Center = value; }
-        public float radius { get => m_Radius; set => m_Radius = value; }
-        public float height { get => m_Height; set => m_Height = value; }
-        public int direction { get => m_Direction; set => m_Direction = value; }
-
         internal override void LocalShape(out Vector3 c, out Vector3 half, out float radius)
         {
             c = m_Center;
@@ -147,10 +127,6 @@ namespace UnityEngine
         [SerializeField] private Vector3 m_Center;
         [SerializeField] private float m_Radius = 0.5f;
         [SerializeField] private float m_Height = 2f;
-        [SerializeField] private float m_SkinWidth = 0.08f;
-        [SerializeField] private float m_SlopeLimit = 45f;
-        [SerializeField] private float m_StepOffset = 0.3f;
-        [SerializeField] private float m_MinMoveDistance = 0.001f;
         private bool m_Grounded;
         private Vector3 m_Velocity;
         private CollisionFlags m_Flags;
@@ -158,13 +134,7 @@ namespace UnityEngine
         public Vector3 center { get => m_Center; set => m_Center = value; }
         public float radius { get => m_Radius; set => m_Radius = value; }
         public float height { get => m_Height; set => m_Height = value; }
-        public float skinWidth { get => m_SkinWidth; set => m_SkinWidth = value; }
-        public float slopeLimit { get => m_SlopeLimit; set => m_SlopeLimit = value; }
-        public float stepOffset { get => m_StepOffset; set => m_StepOffset = value; }
-        public float minMoveDistance { get => m_MinMoveDistance; set => m_MinMoveDistance = value; }
         public bool isGrounded => m_Grounded;
-        public Vector3 velocity => m_Velocity;
-        public CollisionFlags collisionFlags => m_Flags;
 
         // Moves by motion and keeps the capsule's bottom on or above the ground plane y = 0.
         public CollisionFlags Move(Vector3 motion)
@@ -183,13 +153,6 @@ namespace UnityEngine
             float dt = Time.deltaTime;
             m_Velocity = dt > 0f ? (p - start) / dt : Vector3.zero;
             return m_Flags;
-        }
-
-        public bool SimpleMove(Vector3 speed)
-        {
-            speed.y = 0f;
-            Move((speed + Physics.gravity) * Time.deltaTime);
-            return m_Grounded;
         }
 
         internal override void LocalShape(out Vector3 c, out Vector3 half, out float radius)
@@ -214,14 +177,8 @@ namespace UnityEngine
         public Rigidbody() { PhysicsWorld.Register(this); }
 
         public float mass { get => m_Mass; set => m_Mass = Math.Max(value, 1e-7f); }
-        public float drag { get => m_Drag; set => m_Drag = value; }
-        public float angularDrag { get => m_AngularDrag; set => m_AngularDrag = value; }
         public bool useGravity { get => m_UseGravity; set => m_UseGravity = value; }
-        public RigidbodyConstraints constraints { get => m_Constraints; set => m_Constraints = value; }
         public Vector3 velocity { get => m_Velocity; set => m_Velocity = value; }
-        public Vector3 angularVelocity { get => m_AngularVelocity; set => m_AngularVelocity = value; }
-        public Vector3 position { get => transform.position; set => transform.position = value; }
-        public Quaternion rotation { get => transform.rotation; set => transform.rotation = value; }
 
         // A kinematic body keeps no velocity.
         public bool isKinematic
@@ -237,16 +194,9 @@ namespace UnityEngine
             }
         }
 
-        public void MovePosition(Vector3 p) { transform.position = p; }
-        public void MoveRotation(Quaternion r) { transform.rotation = r; }
-        public void AddForce(float x, float y, float z, ForceMode mode = ForceMode.Force) { AddForce(new Vector3(x, y, z), mode); }
-        public void AddTorque(float x, float y, float z, ForceMode mode = ForceMode.Force) { AddTorque(new Vector3(x, y, z), mode); }
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) { Apply(ref m_Velocity, ref forceAcc, force, mode); }
         // Unit inertia per unit mass.
         public void AddTorque(Vector3 torque, ForceMode mode = ForceMode.Force) { Apply(ref m_AngularVelocity, ref torqueAcc, torque, mode); }
-        public void AddRelativeForce(Vector3 force, ForceMode mode = ForceMode.Force) { AddForce(transform.rotation * force, mode); }
-        public void Sleep() { m_Velocity = m_AngularVelocity = Vector3.zero; }
-        public void WakeUp() { }
 
         private void Apply(ref Vector3 vel, ref Vector3 acc, Vector3 f, ForceMode mode)
         {
@@ -291,20 +241,13 @@ namespace UnityEngine
         }
 
         public Collider collider { get; }
-        public GameObject gameObject => collider != null ? collider.gameObject : null;
-        public Transform transform => collider != null ? collider.transform : null;
-        public Rigidbody rigidbody => collider != null ? collider.attachedRigidbody : null;
         public Vector3 relativeVelocity { get; }
-        public int contactCount => 1;
     }
 
     public static class Physics
     {
         internal static readonly Vector3 DefaultGravity = new Vector3(0f, -9.81f, 0f);
         public static Vector3 gravity { get; set; } = DefaultGravity;
-        public const int DefaultRaycastLayers = -5;
-        public const int AllLayers = -1;
-        public const int IgnoreRaycastLayer = 4;
     }
 
     // Each fixed step: integrates bodies, finds overlapping collider pairs (at least one side moving), sends the messages.
