@@ -195,13 +195,15 @@ public static class ExtentionFun
     #region 字符串转换扩展
     private static string TAG = "CLOG";
     /// <summary>
-    /// Both CLog overloads have empty bodies, so logging through them prints nothing.
+    /// Writes the text through Debug.Log, tagged with the given tag or TAG; the first overload colours it.
     /// </summary>
     public static void CLog(this string selfString, Color color, string tag = null)
     {
+        Debug.Log("[" + (tag ?? TAG) + "] " + selfString.ColorFormat(color));
     }
     public static void CLog(this string selfString, string tag = null)
     {
+        Debug.Log("[" + (tag ?? TAG) + "] " + selfString);
     }
 
     public static bool IsNotNullOrEmpty(this string str)

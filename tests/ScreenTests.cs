@@ -53,6 +53,7 @@ namespace Tests
             }
             Tap(p + "Btn_AccountSwitches");
             Tap(p + "Btn_AaccountBinding");
+            Assert.Equal(new[] { "[Log] [CLOG] 账号切换", "[Log] [CLOG] 账号绑定" }, EngineHost.Log.TakeLast(2));
             Link(p + "LinkText", "#UserAgreement");
             Assert.Contains("DevKit.OpenUserProtocol", EngineHost.SdkCalls);
             Link(p + "LinkText", "#PrivacySettings");

@@ -82,7 +82,7 @@ namespace Tests
             Near(new Vector3(0f, 0f, -9f), DLUtils.UIScreenToWorldPoint(canvas, Vector3.zero, cam));
         }
 
-        // J23: FormatEx (capped builder), ColorFormat, IconFormat, ToInt/ToFloat, PageCount and HDR colour decomposition.
+        // J23: FormatEx (capped builder), ColorFormat, CLog's tag and colour, IconFormat, ToInt/ToFloat, PageCount and HDR colour decomposition.
         [Fact]
         public void ExtentionFunFormatsAndNumbers()
         {
@@ -90,6 +90,8 @@ namespace Tests
             Assert.Equal("Lv 3: 2.5/10", "Lv {0}: {1}/{2}".FormatEx(3, 2.5f, 10));
             Assert.ThrowsAny<ArgumentOutOfRangeException>(() => "{0}".FormatEx(new string('x', 51)));
             Assert.Equal("<color=#FF0000FF>hi</color>", "hi".ColorFormat(Color.red));
+            "hi".CLog(Color.red, "T");
+            Assert.Equal("[Log] [T] <color=#FF0000FF>hi</color>", EngineHost.Log.Last());
             Assert.Equal("x<sprite index=1>", "x{0}".IconFormat(ExtentionFun.IconIndex.金币));
             Assert.Equal(12, "12".ToInt());
             Assert.Throws<FormatException>(() => "1.5".ToInt());
@@ -277,7 +279,7 @@ namespace Tests
             Assert.True(child.enabled);
         }
 
-        // J23: FramerateCounter averages over its window, image effects disable without a usable shader and rebuild their material, TLog calls drop out.
+        // J23: FramerateCounter averages over its window, image effects disable without a usable shader and rebuild their material, TLog calls drop out unless a symbol keeps them, and then log at their level.
         [Fact]
         public void FramerateImageEffectsAndTLog()
         {
@@ -307,8 +309,11 @@ namespace Tests
             int logs = EngineHost.Log.Count;
             TLog.Info("T", ++n);
             TLog.Error("T", ++n);
-            typeof(TLog).GetMethod("Warning", new[] { typeof(string), typeof(object) }).Invoke(null, new object[] { "T", "w" });
             Assert.Equal((0, logs), (n, EngineHost.Log.Count));
+            typeof(TLog).GetMethod("WarningFormat").Invoke(null, new object[] { "T", "w{0}", new object[] { 3 } });
+            typeof(TLog).GetMethod("Exception").Invoke(null, new object[] { "T", new InvalidOperationException("x") });
+            Assert.Equal("[Warning] [WARNING]#T# w3", EngineHost.Log[logs]);
+            Assert.IsType<InvalidOperationException>(Assert.Single(EngineHost.Exceptions));
         }
     }
 }

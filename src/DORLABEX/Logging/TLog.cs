@@ -9,6 +9,7 @@ namespace DORLABEX.Logging
 	using System.Diagnostics;
 	using System.Runtime.CompilerServices;
 	using UnityEngine;
+	using Debug = UnityEngine.Debug;
 
 	/// <summary>
 	/// Each method is kept at call sites when any one of its Conditional symbols is defined, so
@@ -26,6 +27,7 @@ namespace DORLABEX.Logging
 		{
 			// For tag "AI" called from Update, this produces "[TRACE]#AI# Update".
 			string text = string.Format("[TRACE]#{0}# {1}", tag, callerMemberName);
+			Debug.Log(text);
 		}
 		
 		[Conditional("UNITY_EDITOR")]
@@ -34,6 +36,7 @@ namespace DORLABEX.Logging
 		{
 			// The message goes after the caller name, e.g. "[TRACE]#AI# Update 42".
 			string text = string.Format("[TRACE]#{0}# {1} {2}", tag, callerMemberName, message);
+			Debug.Log(text);
 		}
 
 		[Conditional("UNITY_EDITOR")]
@@ -41,6 +44,7 @@ namespace DORLABEX.Logging
 		public static void Info(string tag, object message)
 		{
 			string text = string.Format("[INFO]#{0}# {1}", tag, message);
+			Debug.Log(text);
 		}
 
 		[Conditional("UNITY_EDITOR")]
@@ -48,13 +52,15 @@ namespace DORLABEX.Logging
 		public static void Info(string tag, object message, UnityEngine.Object context)
 		{
 			string text = string.Format("[INFO]#{0}# {1}", tag, message);
+			Debug.Log(text, context);
 		}
 
 		[Conditional("UNITY_EDITOR")]
 		[Conditional("DLLOG_I")]
 		public static void InfoFormat(string tag, string format, params object[] args)
 		{
-			string text = string.Format("[INFO]#{0}# {1}", tag, format);
+			string text = string.Format("[INFO]#{0}# {1}", tag, string.Format(format, args));
+			Debug.Log(text);
 		}
 
 		[Conditional("UNITY_EDITOR")]
@@ -63,6 +69,7 @@ namespace DORLABEX.Logging
 		public static void Warning(string tag, object message)
 		{
 			string text = string.Format("[WARNING]#{0}# {1}", tag, message);
+			Debug.LogWarning(text);
 		}
 
 		[Conditional("UNITY_EDITOR")]
@@ -71,6 +78,7 @@ namespace DORLABEX.Logging
 		public static void Warning(string tag, object message, UnityEngine.Object context)
 		{
 			string text = string.Format("[WARNING]#{0}# {1}", tag, message);
+			Debug.LogWarning(text, context);
 		}
 
 		[Conditional("UNITY_EDITOR")]
@@ -78,7 +86,8 @@ namespace DORLABEX.Logging
 		[Conditional("DLLOG_W")]
 		public static void WarningFormat(string tag, string format, params object[] args)
 		{
-			string text = string.Format("[WARNING]#{0}# {1}", tag, format);
+			string text = string.Format("[WARNING]#{0}# {1}", tag, string.Format(format, args));
+			Debug.LogWarning(text);
 		}
 
 		/// <summary>
@@ -91,6 +100,7 @@ namespace DORLABEX.Logging
 		public static void Error(string tag, object message)
 		{
 			string text = string.Format("[ERROR]#{0}# {1}", tag, message);
+			Debug.LogError(text);
 		}
 
 		[Conditional("UNITY_EDITOR")]
@@ -100,6 +110,7 @@ namespace DORLABEX.Logging
 		public static void Error(string tag, object message, UnityEngine.Object context)
 		{
 			string text = string.Format("[ERROR]#{0}# {1}", tag, message);
+			Debug.LogError(text, context);
 		}
 
 		[Conditional("UNITY_EDITOR")]
@@ -108,7 +119,8 @@ namespace DORLABEX.Logging
 		[Conditional("DLLOG_E")]
 		public static void ErrorFormat(string tag, string format, params object[] args)
 		{
-			string text = string.Format("[ERROR]#{0}# {1}", tag, format);
+			string text = string.Format("[ERROR]#{0}# {1}", tag, string.Format(format, args));
+			Debug.LogError(text);
 		}
 		
 		/// <summary>
@@ -121,6 +133,7 @@ namespace DORLABEX.Logging
 		[Conditional("DLLOG_E")]
 		public static void Exception(string tag, System.Exception exception)
 		{
+			Debug.LogException(exception);
 		}
 	}
 }
