@@ -126,6 +126,28 @@ namespace Tests
             Assert.True(DataManager.Instance.PlayerData.goldCoin - banked >= 800);
         }
 
+        // J2, J11: a resumed game with an unlocked pen holding animals shows the pen's coin label and sells one animal per sale.
+        [Fact]
+        public void ResumedPenSellsOneAnimalPerSale()
+        {
+            var dir = TestWorld.Fresh();
+            TestWorld.Boot(dir);
+            DataManager.Instance.SetBreedingUnlockByType(AnimalType.羊);
+            Pen(AnimalType.羊).AddUnitGrassAmount(1000);
+            Obj.FindObjectOfType<CustomerManager>().gameObject.SetActive(false);
+            EngineHost.Advance(12f);
+            EngineHost.Quit();
+
+            TestWorld.Boot(dir);
+            var data = DataManager.Instance.GetBreedingDataInfoByType(AnimalType.羊);
+            int animals = data.animalCount;
+            Assert.True(animals > 1);
+            for (int i = 0; i < 60 && data.goldCoinAmount == 0; i++) EngineHost.Advance(0.5f);
+            Assert.Equal((800, animals - 1, animals - 1), (data.goldCoinAmount, data.animalCount, Animals(Pen(AnimalType.羊))));
+            Assert.Equal("800", Obj.FindObjectOfType<UIFloatCoinStock>().GetComponentInChildren<TextMeshProUGUI>().text);
+            Assert.Empty(EngineHost.Exceptions);
+        }
+
         // J12: the mower knocks home bars, each drops fly cash that shrinks into the HUD cash (+1); bars sink and hide, rebirth restores them; level states swap colliders.
         [Fact]
         public void BarsDropCashAndRebirth()
