@@ -99,15 +99,14 @@ public class BaseCustomer : MonoBehaviour
 
     private void RandomToMove()
     {
-        // The chosen index doubles as the AnimalType in Buy, so buy point order must match the
-        // AnimalType enum order.
+        // Buy finds the pen from the sell point chosen here.
         _buyIndex = UnityEngine.Random.Range(0, _buyPointList.Count);
         _selfAgent.SetDestination(_buyPointList[_buyIndex].position);
     }
 
     private void Buy()
     {
-        DataManager.Instance.BuyAnimalByCustomer((AnimalType)_buyIndex);
+        DataManager.Instance.BuyAnimalByCustomer(_buyPointList[_buyIndex].GetComponentInParent<BreedingUnit>().m_animalType);
         
         //向超市出口移动
 

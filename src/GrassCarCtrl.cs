@@ -256,6 +256,7 @@ public class GrassCarCtrl : MonoBehaviour
             {
                 //播放弹射动画
                 Transform currentStack = _stackTrans[i];
+                int stackAmount = getAmount;
                 var headStack = _grassSaveHouse.GetHeadGrassStack();
                 currentStack.position = headStack.position;
                 currentStack.gameObject.SetActive(true);
@@ -264,8 +265,8 @@ public class GrassCarCtrl : MonoBehaviour
                 {
                     // The amount is added only when the jump finishes, so _grassAmount lags the
                     // visible stacks for about 0.6 s.
-                    _grassAmount += getAmount;
-                    UIFloatingPanel.showGetCoinFloatingUI.Emit(currentStack, getAmount, false);
+                    _grassAmount += stackAmount;
+                    UIFloatingPanel.showGetCoinFloatingUI.Emit(currentStack, stackAmount, false);
                 };
 
                 if (!DataManager.Instance.CheckCanConsumeGrassByUnit())
@@ -287,7 +288,7 @@ public class GrassCarCtrl : MonoBehaviour
 
     private IEnumerator UnloadingStateIE()
     {
-        var breedingUnit = _breedingManager.GetBreedingUnitByIndex(_currentUnloadIndex);
+        var breedingUnit = unloadPoints[_currentUnloadIndex].GetComponentInParent<BreedingUnit>();
         Transform targetSavePoint = breedingUnit.m_grassPoint;
         Transform targetStackTemp = breedingUnit.m_grassStack;
         //动态判断存储次数

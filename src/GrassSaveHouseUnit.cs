@@ -60,7 +60,7 @@ public class GrassSaveHouseUnit : BaseWorkUnit
 
     public void RegisterWorkingState(System.Action<bool> callback)
     {
-        onWorkingStateChange = callback;
+        onWorkingStateChange += callback;
     }
 
     public Transform GetHeadGrassStack()

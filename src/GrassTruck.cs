@@ -30,6 +30,7 @@ public class GrassTruck : MonoBehaviour
 
     private void Start()
     {
+        _grassSaveHouse.RegisterWorkingState(OnWorkingStateChange);
         if (DataManager.Instance.GetGrassSaveUnitData().currentGrassAmount > 0)
         {
             ToLoadGrass();

@@ -15,7 +15,6 @@ public class UIFloatFlyCoin : UIFollow3D
     private Image _icon;
     private CanvasGroup _canvasGroup;
     private Vector3 _originScale = Vector3.zero;
-    private Action _callBack;
     private int _flyCount = 10;
     private float _boomTime = 0.6f;
     private float _stayTime = 0.6f;
@@ -36,12 +35,11 @@ public class UIFloatFlyCoin : UIFollow3D
     public void OnShowFlyCoin(Transform targetPos, Action callback)
     {
         gameObject.SetActive(true);
-        _callBack = callback;
         SetTarget(targetPos);
-        StartCoroutine(Show());
+        StartCoroutine(Show(callback));
     }
 
-    private IEnumerator Show()
+    private IEnumerator Show(Action callBack)
     {
         var total = 0f;
         for (var i = 0; i < _flyCount; i++)
@@ -78,7 +76,7 @@ public class UIFloatFlyCoin : UIFollow3D
         total = _boomTime + _stayTime + _collectTime;
 
         yield return new WaitForSeconds(total);
-        _callBack?.Invoke();
+        callBack?.Invoke();
     }
 
     private Image GetIconByPool()

@@ -102,14 +102,14 @@ namespace Tests
             Assert.True(cow.isUnlock);
         }
 
-        // J11: with animals in a pen, customers come, buy one each (the pen banks 800) and leave; the player collects the coins by entering.
+        // J11: with animals in a pen (here the third), customers come to its sell point, buy one each (the pen banks 800) and leave; the player collects the coins by entering.
         [Fact]
         public void CustomersBuyAnimalsAndPlayerCollectsCoins()
         {
             TestWorld.Boot();
-            var pen = Pen(AnimalType.羊);
-            var data = DataManager.Instance.GetBreedingDataInfoByType(AnimalType.羊);
-            DataManager.Instance.SetBreedingUnlockByType(AnimalType.羊);
+            var pen = Pen(AnimalType.鹿);
+            var data = DataManager.Instance.GetBreedingDataInfoByType(AnimalType.鹿);
+            DataManager.Instance.SetBreedingUnlockByType(AnimalType.鹿);
             pen.AddUnitGrassAmount(1000);
             EngineHost.Advance(4.1f);
             var customer = Obj.FindObjectsOfType<BaseCustomer>().Single();
@@ -119,11 +119,33 @@ namespace Tests
             for (int i = 0; i < 80 && customer.gameObject.activeSelf; i++) EngineHost.Advance(0.5f);
             Assert.False(customer.gameObject.activeSelf);
 
+            Obj.FindObjectOfType<CustomerManager>().gameObject.SetActive(false);
             WalkTo(pen.transform.position);
             var banked = DataManager.Instance.PlayerData.goldCoin;
             Assert.Equal(0, data.goldCoinAmount);
             EngineHost.Advance(3f);
             Assert.True(DataManager.Instance.PlayerData.goldCoin - banked >= 800);
+        }
+
+        // J11: coins of two pens collected close together fly separately and each flight pays its own pen.
+        [Fact]
+        public void TwoPensCollectedTogetherPayBoth()
+        {
+            TestWorld.Boot();
+            var player = Obj.FindObjectOfType<PlayerController>().transform;
+            foreach (var (type, coins) in new[] { (AnimalType.羊, 4000), (AnimalType.牛, 2400) })
+            {
+                DataManager.Instance.SetBreedingUnlockByType(type);
+                DataManager.Instance.GetBreedingDataInfoByType(type).goldCoinAmount = coins;
+            }
+            foreach (var type in new[] { AnimalType.羊, AnimalType.牛 })
+            {
+                player.position = Pen(type).transform.position;
+                EngineHost.Advance(0.2f);
+            }
+            player.position = Vector3.zero;
+            EngineHost.Advance(4f);
+            Assert.Equal(6400, DataManager.Instance.PlayerData.goldCoin);
         }
 
         // J2, J11: a resumed game with an unlocked pen holding animals shows the pen's coin label and sells one animal per sale.

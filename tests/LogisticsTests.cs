@@ -76,7 +76,7 @@ namespace Tests
             Assert.Same(Go("Shed/Stacks/S9").transform, shed.GetHeadGrassStack());
         }
 
-        // J8: the car loads at the shed, fills the unlocked pens in order without passing their room, goes home after 2 s without stock, and gives its load back on quit.
+        // J8: the car loads every stack it takes from the shed, fills the unlocked pens at their own unload points in order without passing their room, and goes home after 2 s without stock.
         [Fact]
         public void GrassCarFeedsPensInOrderAndGoesHome()
         {
@@ -84,22 +84,23 @@ namespace Tests
             Go("Robot").SetActive(false);
             var car = Go("Car");
             var home = car.transform.position;
-            DataManager.Instance.AddGrassSaveUnitAmount(1500, false);
+            DataManager.Instance.AddGrassSaveUnitAmount(1400, false);
             Go("BreedingUnitManager/Pen0").SendMessage("UnlockCurrentUnit");
-            Go("BreedingUnitManager/Pen1").SendMessage("UnlockCurrentUnit");
+            Go("BreedingUnitManager/Pen2").SendMessage("UnlockCurrentUnit");
             Assert.Equal(2, car.GetComponent<GrassCarCtrl>().unloadPoints.Count);
             EngineHost.Advance(8f);
             Assert.Equal(0, Stock);
-            Assert.Equal(1500, TestWorld.Get<int>(car.GetComponent<GrassCarCtrl>(), "_grassAmount"));
+            Assert.Equal(1400, TestWorld.Get<int>(car.GetComponent<GrassCarCtrl>(), "_grassAmount"));
             Assert.True((car.transform.position - home).magnitude > 1);
             var carCtrl = car.GetComponent<GrassCarCtrl>();
             for (int i = 0; i < 60 && TestWorld.Get<int>(carCtrl, "_grassAmount") > 0; i++) EngineHost.Advance(0.5f);
             var pen0 = DataManager.Instance.GetBreedingDataInfoByType(AnimalType.羊);
-            var pen1 = DataManager.Instance.GetBreedingDataInfoByType(AnimalType.牛);
+            var pen2 = DataManager.Instance.GetBreedingDataInfoByType(AnimalType.鹿);
             Assert.InRange(pen0.grassAmount, 900, 1000);
-            Assert.InRange(pen1.grassAmount, 480, 500);
+            Assert.InRange(pen2.grassAmount, 380, 400);
+            Assert.Equal(0, DataManager.Instance.GetBreedingDataInfoByType(AnimalType.牛).grassAmount);
             Assert.Equal(0, TestWorld.Get<int>(carCtrl, "_grassAmount"));
-            EngineHost.Advance(10f);
+            EngineHost.Advance(14f);
             Assert.True((car.transform.position - home).magnitude < 0.1f);
         }
             // J9 rule: the robot loads up to 500, drops an even third at each unload point (remainder dropped), stops home when storage is empty and restarts when grass arrives.
@@ -145,6 +146,20 @@ namespace Tests
             Assert.Equal(0, Stock);
             Assert.True(truck.transform.position.magnitude < 0.1f);
             Assert.NotNull(shed);
+        }
+
+        // J9: in the scene the truck waits home until the player stores grass in the shed, then loads it.
+        [Fact]
+        public void TruckStartsWhenTheShedStores()
+        {
+            BootReady();
+            Go("Robot").SetActive(false);
+            EngineHost.Advance(3f);
+            Assert.Equal("0/500", Text("Truck/Label"));
+            EngineHost.Tap(Go("MainScene/UIDirector/UIMainPanel/IconPanel/GrassIconBtn"));
+            Player.transform.position = new Vector3(-8, 0, 8);
+            for (int i = 0; i < 40 && Text("Truck/Label") == "0/500"; i++) EngineHost.Advance(0.5f);
+            Assert.Equal("500/500", Text("Truck/Label"));
         }
 
         // J13: the HUD toggles switch hand mower and car (speeds and rotation change by the driving bonus, wheels steer, Driving flag); V2 off is Null and hides the weapons; F12 brings the hand mower; the settle panel gives the car and plays the level-up fx.
