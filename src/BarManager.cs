@@ -49,8 +49,10 @@ public class BarManager : MonoBehaviour
         for (int i = 0; i < transform.childCount; i++)
         {
             // One barrier is taken per direct child, the first found under it; a child without one
-            // adds null.
-            m_barGroup.Add(transform.GetChild(i).GetComponentInChildren<BaseBar>());
+            // is skipped.
+            var bar = transform.GetChild(i).GetComponentInChildren<BaseBar>();
+            if (bar != null)
+                m_barGroup.Add(bar);
         }
     }
 

@@ -100,7 +100,10 @@ public class BaseAnimal : MonoBehaviour
             return;
         }
 
-        _selfAgent.IsArriveDestination();
+        if (CurrentStatus == AnimalStatus.Move && _selfAgent.IsArriveDestination())
+        {
+            ToIdle();
+        }
     }
 
     public void Disable()

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using DORLABEX.Util;
 using UnityEngine;
 
@@ -31,6 +32,7 @@ public class BaseGrass : MonoBehaviour
     
     private GrassConfig _config;
     private ParticleSystem fxObj;
+    private Queue<ParticleSystem> _pendingFx = new Queue<ParticleSystem>();
     private string _rebirthMethodName;
     private string _pushFxMethodName;
     
@@ -110,14 +112,14 @@ public class BaseGrass : MonoBehaviour
         var selfPos = transform.position;
         fxObj.transform.position = new Vector3(selfPos.x, _fxCreateHeight, selfPos.z);
         fxObj.Play();
-        // The effect goes back to the pool after one second. A second hit within that second
-        // overwrites fxObj, and only the newest effect is pushed.
+        // Each effect goes back to the pool one second after its hit, oldest first.
+        _pendingFx.Enqueue(fxObj);
         Invoke(_pushFxMethodName, 1f);
     }
 
     private void PushFx()
     {
-        fxObj.gameObject.Push();
+        _pendingFx.Dequeue().gameObject.Push();
     }
 
     protected virtual void OnDamage()

@@ -10,10 +10,11 @@ public class CircleGrid : MonoBehaviour
         get
         {
             // Lazily fills the list from the hierarchy when empty; GetAllComponents also adds this
-            // object's own Transform, so the list includes the parent.
+            // object's own Transform, which is taken out again so the list holds the points only.
             if (_pointList.Count==0)
             {
                 transform.GetAllComponents<Transform>(_pointList);
+                _pointList.Remove(transform);
             }
             return _pointList;
         }

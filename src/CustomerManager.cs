@@ -44,7 +44,8 @@ public class CustomerManager : MonoBehaviour
         GlobalEvent.setBreedingSellPoint.Emit(_sellPointList);
         // Hides the scene template, so it never acts as a customer and the clones start inactive.
         _customerTemp.gameObject.SetActive(false);
-        if (DataManager.Instance.GetAllCurrentAnimalCount() > 0)
+        // An animal output before Start may already have started the spawning.
+        if (!_isCreating && DataManager.Instance.GetAllCurrentAnimalCount() > 0)
         {
             StartWork();
         }

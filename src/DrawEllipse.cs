@@ -16,6 +16,7 @@ public class DrawEllipse : MonoBehaviour
             DestroyImmediate(_point[i]);
         }
         _point.Clear();
+        angle = 0;
 
 
         var origin = transform.position;

@@ -25,7 +25,8 @@ public class EasyWheelController : MonoBehaviour
     void ClampWheelAngle(Transform wheel)
     {
         _tempAngle = wheel.localEulerAngles;
-        _tempAngle.y = Mathf.Clamp(_tempAngle.y, -30, 30);
+        // Euler angles come as 0-360; a left turn such as 350 is -10 before clamping.
+        _tempAngle.y = Mathf.Clamp(Mathf.DeltaAngle(0, _tempAngle.y), -30, 30);
         CurrentLocalAngle = _tempAngle;
         wheel.localEulerAngles = CurrentLocalAngle;
     }

@@ -25,9 +25,9 @@ public class FlyCash : MonoBehaviour
     {
         this.transform.localScale = Vector3.one;
         this.Cost = cost;
-        // A rise of two units. DOMoveY is relative, so it moves by startPos.y rather than to it.
+        // A rise of two units, to startPos.y.
         startPos = transform.position + new Vector3(0, 2f, 0);
-        transform.DOMoveY(startPos.y, 1f).SetRelative().SetEase(Ease.OutBack).onComplete = ()=>
+        transform.DOMoveY(startPos.y, 1f).SetEase(Ease.OutBack).onComplete = ()=>
         {
             startMove = true;
             // Built when the rise completes; startMove turns on per-frame movement in LateUpdate.

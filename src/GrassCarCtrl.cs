@@ -125,7 +125,8 @@ public class GrassCarCtrl : MonoBehaviour
 
     private void OnNewBreedingUnlock(BreedingUnit breedingData)
     {
-        if (DataManager.Instance.GetGrassSaveUnitData().currentGrassAmount <= 0)
+        // A busy car keeps its run; the new unit's unload point is served on the next trip.
+        if (DataManager.Instance.GetGrassSaveUnitData().currentGrassAmount <= 0 || _currentStatus != WorkingStatus.Wait)
         {
             return;
         }
@@ -246,9 +247,9 @@ public class GrassCarCtrl : MonoBehaviour
             (_stackProgress + "当前进度小于0，装草保护生效").CLog();
         }
 
-        // Resumes from _stackProgress, so stacks already filled on an earlier trip are not
+        // Resumes above the top stack still shown from an earlier trip, so filled stacks are not
         // reloaded.
-        for (int i = _stackProgress; i < StackCapacity; i++)
+        for (int i = _stackTrans[_stackProgress].gameObject.activeSelf ? _stackProgress + 1 : _stackProgress; i < StackCapacity; i++)
         {
             getAmount = DataManager.Instance.GetGrassByUnit(singleAmount);
             Vector3 targetHeadStackTransPos = _stackTrans[i].position;

@@ -150,6 +150,7 @@ public class GrassSaveHouseUnit : BaseWorkUnit
             // The flying stack is reset to its start position and hidden so the caller can reuse
             // it.
             grassTrans.position = originPos;
+            var lastStack = stackAmount;
             RefreshGrassStack();
 
             if (flick)
@@ -170,14 +171,16 @@ public class GrassSaveHouseUnit : BaseWorkUnit
                 stackAmount = GrassStackCapacity - 1;
                 Debug.Log("草垛堆放超出计算上限");
             }
-            CheckUpgrade();
+            // Only a save that raises the stack to a new slot can upgrade.
+            if (stackAmount > lastStack)
+                CheckUpgrade();
         };
     }
 
     private void CheckUpgrade()
     {
-        // Slot indices divisible by upgradeTime, including 0, trigger the upgrade effect; with 5
-        // that is slots 0, 5, 10 and so on.
+        // Slot indices divisible by upgradeTime trigger the upgrade effect when a save reaches
+        // them; with 5 that is slots 5, 10 and so on.
         if (stackAmount % upgradeTime == 0)
         {
             _currentLevel++;

@@ -34,8 +34,8 @@ public class GrassSaveUnit : BaseWorkUnit
     {
         _isWorking = true;
         _onWorkingStateChange?.Invoke(true);
-        // Endless yoyo pulse; OnGrassPutOut kills it with complete=true, which snaps the scale
-        // back.
+        // Endless yoyo pulse; OnGrassPutOut rewinds it, which snaps the scale back, then kills it
+        // (completing is ignored for infinite loops).
         _workTween = transform.DOScale(1.1f, 0.4f).SetEase(Ease.InOutFlash).SetLoops(-1, LoopType.Yoyo);
     }
 
@@ -56,7 +56,8 @@ public class GrassSaveUnit : BaseWorkUnit
         if (data.currentGrassAmount <= 0)
         {
             _isWorking = false;
-            _workTween.Kill(true);
+            _workTween.Rewind();
+            _workTween.Kill();
         }
     }
 

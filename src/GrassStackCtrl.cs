@@ -126,8 +126,8 @@ public class GrassStackCtrl : MonoBehaviour
         {
             stackProgress = 1;
         }
-        // Only the topmost newly reached piece is enabled and flashes. Pieces skipped by a large
-        // jump stay hidden.
+        // Pieces skipped by a large jump are enabled too; only the topmost newly reached piece
+        // flashes.
         if (stackProgress != lastProgress)
         {
             if (stackProgress > grassStack.Length)
@@ -136,6 +136,8 @@ public class GrassStackCtrl : MonoBehaviour
                 return;
             }
             var index = stackProgress - 1;
+            for (int i = Mathf.Max(lastProgress, 0); i < index; i++)
+                grassStack[i].gameObject.SetActive(true);
             grassStack[index].gameObject.SetActive(true);
             _currentStack = grassStack[index].GetComponentInChildren<MeshRenderer>();
             var sequence = DOTween.Sequence();

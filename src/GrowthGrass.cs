@@ -25,6 +25,7 @@ public class GrowthGrass : BaseGrass
     {
         _reDamageMethodName = "ReDmg";
         _currentHp = _hp;
+        _dmgVal.y = 1.0f / (_hp + 1);
     }
     
     protected override void OnDamage()
@@ -40,9 +41,9 @@ public class GrowthGrass : BaseGrass
     protected override void OnRebirth()
     {
         _currentHp = _hp;
-        // The shrink step becomes 1/hp after the first rebirth. Before that it stays at the
-        // initial 0.25.
-        _dmgVal.y = (1.0f / _hp);
+        // One step per hp plus the step taken at rebirth, so the last living height stays above
+        // zero (0.25 with hp 3).
+        _dmgVal.y = (1.0f / (_hp + 1));
         _selfRenderer.transform.localScale = Vector3.one;
         _selfRenderer.material = m_grassMat[0];
         // Applies one shrink step even at full hp, so a reborn patch starts one step shorter than

@@ -134,7 +134,7 @@ public class PlayerController : MonoBehaviour
             {
                 // Falling speed builds up while airborne and resets to zero once grounded.
                 _gravity.y += Physics.gravity.y * Time.fixedDeltaTime;
-                _character.Move(_gravity);
+                _character.Move(_gravity * Time.fixedDeltaTime);
             }
             
             // Speed eases toward the target by 10% of the gap each tick, with a slower target
@@ -193,8 +193,8 @@ public class PlayerController : MonoBehaviour
     }
 
     /// <summary>
-    /// Switching only happens when the weapon type differs from the current one, and every other
-    /// weapon is hidden.
+    /// The named weapon is shown and every other weapon is hidden; the move state changes only
+    /// when the weapon type differs from the current one.
     /// </summary>
     public void SwitchWeaponById(WeaponName weaponName)
     {
@@ -206,11 +206,13 @@ public class PlayerController : MonoBehaviour
 
         foreach (var v in _weaponList)
         {
-            if (v.m_WeaponName == weaponName && v.m_WeaponType != CurrentWeaponState)
+            if (v.m_WeaponName == weaponName)
             {
+                var typeChanged = v.m_WeaponType != CurrentWeaponState;
                 ChangeWeapon(v);
                 // Must follow ChangeWeapon so that IsDriving already reflects the new weapon.
-                ChangeMoveState();
+                if (typeChanged)
+                    ChangeMoveState();
             }
             else
             {

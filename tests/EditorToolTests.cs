@@ -56,6 +56,11 @@ namespace Tests
             Assert.All(grid.PointList, p => Assert.Equal(2f, p.localPosition.magnitude, 3));
             grid.ClearAll();
             Assert.Equal(0, grid.transform.childCount);
+            var saved = new GameObject("Saved").AddComponent<CircleGrid>();
+            new GameObject("fxPoint1").transform.SetParent(saved.transform);
+            Assert.Single(saved.PointList);
+            saved.ClearAll();
+            Assert.True(saved != null && saved.transform.childCount == 0);
 
             var ellipse = new GameObject("Ellipse").AddComponent<DrawEllipse>();
             ellipse.transform.position = new Vector3(1f, 1f, 1f);

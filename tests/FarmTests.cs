@@ -125,6 +125,14 @@ namespace Tests
             Assert.Equal(0, data.goldCoinAmount);
             EngineHost.Advance(3f);
             Assert.True(DataManager.Instance.PlayerData.goldCoin - banked >= 800);
+
+            // An animal output between a manager's Awake and Start starts one spawning run, not two.
+            var copy = Obj.Instantiate(Host.Find("CustomerManager"));
+            copy.SetActive(true);
+            GlobalEvent.onBreedingUnlock.Emit(pen);
+            GlobalEvent.onAnimalOutput.Emit(AnimalType.鹿, data.animalCount);
+            EngineHost.Frame();
+            Assert.Single(TestWorld.Get<System.Collections.Generic.List<BaseCustomer>>(copy.GetComponent<CustomerManager>(), "_customerPool"));
         }
 
         // J11: coins of two pens collected close together fly separately and each flight pays its own pen.
@@ -196,6 +204,10 @@ namespace Tests
             GlobalEvent.setLevelActiveState.Emit(2, true);
             Assert.False(level2.levelCollider.enabled);
             Assert.True(level2.m_barGroup[0].GetComponent<Collider>().enabled);
+            // Init skips a child that holds no bar.
+            new GameObject("Sign").transform.SetParent(level2.transform);
+            level2.Init();
+            Assert.Equal(5, level2.m_barGroup.Count);
         }
     
         // J12: each cut vegetable reveals the next; when all are cut they gather, fly into the HUD cash icon and raise the cash event.

@@ -115,6 +115,17 @@ namespace Tests
             EngineHost.Advance(5f);
             Assert.All(dead, g => Assert.True(g.GetComponent<Collider>().enabled && TestWorld.Get<int>(g, "_currentHp") == 3));
             Assert.Equal(dead.Count, data.grassAmount);
+
+            // A living patch keeps some height, with a larger hp and after a rebirth.
+            var tall = Object.Instantiate(Resources.Load<GameObject>("Prefabs/GrassPatch")).GetComponent<GrowthGrass>();
+            Host.Set(tall, "_hp", 5);
+            tall.InitGrass();
+            var mesh = TestWorld.Get<MeshRenderer>(tall, "_selfRenderer").transform;
+            for (int i = 0; i < 4; i++) tall.Damage();
+            var first = mesh.localScale.y;
+            tall.Rebirth();
+            for (int i = 0; i < 4; i++) tall.Damage();
+            Assert.True(first > 0.1f && mesh.localScale.y > 0.1f);
         }
             // J5 rule: walking cuts within 1.6 of the hand mower's head, driving within 3.8 of the car's head, in every field.
         [Fact]

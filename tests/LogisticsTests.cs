@@ -198,6 +198,11 @@ namespace Tests
             EngineHost.Tap(Go("MainScene/UIDirector/CommonRoot/UISettlePanel/Popup/Panel/GetCarBtn"));
             Assert.True(player.IsDriving);
             Assert.True(Go("GameFlowManager/Player/LevelUpFx").GetComponent<ParticleSystem>().isPlaying);
+            // A weapon of the current type is switched to as well, without a second driving bonus.
+            Go("GameFlowManager/Player/WeaponRoot/HandMower").GetComponent<WeaponController>().m_WeaponType = WeaponType.载具;
+            GlobalEvent.switchPlayerWeapon.Emit(WeaponName.割草机);
+            Assert.True(Go("GameFlowManager/Player/WeaponRoot/HandMower").activeSelf && !Go("GameFlowManager/Player/WeaponRoot/MowingCar").activeSelf);
+            Assert.Equal(new Vector2(12, 7), TestWorld.Get<Vector2>(player, "_moveSpeedV2"));
         }
             // J8 rule: a pen with 700 of 1000 grass gets one deposit of 300 from a car carrying 1000; the rest goes back to storage on quit.
         [Fact]
@@ -212,9 +217,19 @@ namespace Tests
             for (int i = 0; i < 80 && TestWorld.Get<int>(car, "_grassAmount") != 700; i++) EngineHost.Advance(0.25f);
             Assert.Equal(700, TestWorld.Get<int>(car, "_grassAmount"));
             Assert.InRange(DataManager.Instance.GetBreedingDataInfoByType(AnimalType.羊).grassAmount, 960, 1000);
+
+            // New stock (the robot takes 500 of it) fills only the five stacks above the one still shown; a pen unlocked meanwhile leaves the loading alone.
+            DataManager.Instance.AddGrassSaveUnitAmount(3500, false);
+            for (int i = 0; i < 100 && TestWorld.Get<GrassCarCtrl.WorkingStatus>(car, "_currentStatus") != GrassCarCtrl.WorkingStatus.Loading; i++) EngineHost.Advance(0.1f);
+            Go("BreedingUnitManager/Pen2").SendMessage("UnlockCurrentUnit");
+            Assert.Equal(GrassCarCtrl.WorkingStatus.Loading, TestWorld.Get<GrassCarCtrl.WorkingStatus>(car, "_currentStatus"));
+            EngineHost.Advance(3f);
+            var carried = TestWorld.Get<int>(car, "_grassAmount");
+            Assert.Equal(3200, carried);
             var house = DataManager.Instance.GetGrassSaveUnitData();
+            var stock = house.currentGrassAmount;
             EngineHost.Quit();
-            Assert.Equal(700, house.currentGrassAmount);
+            Assert.Equal(stock + carried, house.currentGrassAmount);
         }
     }
 }

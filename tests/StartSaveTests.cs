@@ -153,9 +153,11 @@ namespace Tests
 
             sd.Clear();
             Assert.False(sd.isInitExists());
-            Assert.True(sd.isInit);
+            Assert.False(sd.isInit);
+            sd.playerData = new PlayerDataTemplate();
             sd.Delete();
             Assert.False(File.Exists(Path.Combine(data, "s.sav")));
+            Assert.Null(sd.playerData);
             sd.isInit = true;
             sd.Flush();
             Assert.False(File.Exists(Path.Combine(data, "s.sav")));

@@ -33,6 +33,12 @@ namespace DG.Tweening
             DOTween.KillTween(t);
         }
 
+        /// <summary>Goes back to the tween's start and pauses it; works on infinite loops too.</summary>
+        public static void Rewind(this Tween t)
+        {
+            if (t != null && t.active) { t.Rewind(); t.playing = false; }
+        }
+
         public static T Pause<T>(this T t) where T : Tween
         {
             if (t != null && t.active && t.playing) t.playing = false;

@@ -114,8 +114,8 @@ namespace Mowing.DataTemplate
         /// <returns>true：草料已经已满 false：还可增加草料</returns>
         public bool AddGrassAmount(int addVal, int currentCapacity = 1000)
         {
-            // Returns true only when this call had to clamp to currentCapacity. A fill that lands
-            // exactly on capacity, or a store that was already full, returns false.
+            // Returns true whenever the store ends full: clamped to currentCapacity, landing
+            // exactly on it, or already full.
             if (grassAmount < currentCapacity)
             {
                 if (grassAmount + addVal > currentCapacity)
@@ -126,7 +126,7 @@ namespace Mowing.DataTemplate
                 else
                     grassAmount += addVal;
             }
-            return false;
+            return grassAmount >= currentCapacity;
         }
 
         /// <summary>

@@ -7,7 +7,7 @@ namespace Mowing.DataTemplate
 {
 /// <summary>
 /// Keeps an in-memory copy and a loaded flag per key, so the adapter is read at most once per key
-/// until that key is removed.
+/// until that key is removed or the data is cleared or deleted.
 /// </summary>
 public class SaveData
 {
@@ -288,10 +288,12 @@ public class SaveData
 
 	public void Clear() {
 		_api.Clear();
+		_loaded_breedingData = _loaded_grassCarData = _loaded_grassHouseData = _loaded_isInit = _loaded_playerData = false;
 	}
 
 	public void Delete() {
 		_api.DeleteFile();
+		_loaded_breedingData = _loaded_grassCarData = _loaded_grassHouseData = _loaded_isInit = _loaded_playerData = false;
 	}
 }
 
