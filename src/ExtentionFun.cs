@@ -245,9 +245,9 @@ public static class ExtentionFun
     static string colorToHexFormat = "{0:X2}{1:X2}{2:X2}{3:X2}";
     static string stringColorFormat = "<color=#{0}>{1}</color>";
     /// <summary>
-    /// The shared builder is capped at 50 characters; longer formatted output overflows it.
+    /// The shared builder starts at 50 characters and grows for longer formatted output.
     /// </summary>
-    static StringBuilder s_StringBuilder = new StringBuilder(50, 50);
+    static StringBuilder s_StringBuilder = new StringBuilder(50);
 
     public static string ColorFormat(this string content, Color color)
     {

@@ -60,9 +60,12 @@ public class UIFloatButton : UIFollow3D
     /// </summary>
     private void OnFloatButtonClick()
     {
-        // The callback runs before the coins are consumed.
+        // The callback runs before the coins are consumed, and only when they still suffice.
+        if (!MBSingleton<DataManager>.Instance.ConsumePlayerCoin(_currentCost, false)) return;
         _buttonCallback?.Invoke();
         MBSingleton<DataManager>.Instance.ConsumePlayerCoin(_currentCost);
+        // Not clickable again while the exit plays; the next Show sets it anew.
+        _button.button.interactable = false;
         // Hide(false) plays the grow-to-1.5 purchase exit, while Hide() shrinks to 0.5.
         Hide(false);
     }

@@ -37,14 +37,14 @@ public class UIFloatCoinStock : UIFollow3D
 
     private void UpdateStock(AnimalType animalType,int addVal)
     {
-        // OnShowCoinStock must set the data before any add or collect event arrives.
-        if(animalType == _currentBreedingData.animalType)
+        // Events before the first OnShowCoinStock find no data and are skipped.
+        if(animalType == _currentBreedingData?.animalType)
             RefreshUI();
     }
 
     private void OnBreedingCoinCollect(AnimalType animalType)
     {
-        if(animalType == _currentBreedingData.animalType)
+        if(animalType == _currentBreedingData?.animalType)
             RefreshUI();
     }
 

@@ -70,7 +70,7 @@ namespace Tests
             Assert.Contains("羊", panel.refT_TitleDesc.text);
         }
 
-        // Unlock rules: a pen needs level (type index + 1), shows "等级不足" below it, and the coin check greys the button without spending.
+        // Unlock rules: a pen needs level (type index + 1), shows "等级不足" below it, the coin check greys the button without spending, and a second tap while it hides spends nothing.
         [Fact]
         public void UnlockButtonFollowsLevelAndCoinsWithoutSpending()
         {
@@ -100,6 +100,9 @@ namespace Tests
             EngineHost.Tap(proxy.gameObject);
             Assert.Equal(0, dm.PlayerData.goldCoin);
             Assert.True(cow.isUnlock);
+            dm.AddPlayerCurrentCoin(1000);
+            EngineHost.Tap(proxy.gameObject);
+            Assert.Equal(1000, dm.PlayerData.goldCoin);
         }
 
         // J11: with animals in a pen (here the third), customers come to its sell point, buy one each (the pen banks 800) and leave; the player collects the coins by entering.

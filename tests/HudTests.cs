@@ -45,7 +45,7 @@ namespace Tests
             Assert.Equal("Level 1", Text("MainScene/UIDirector/UIMainPanelV2/LevelBar/LevelProgressTxt"));
         }
 
-        // J15: coin-get popups clone when busy, the coin stock shows "空" then the banked coins, the fly-coin burst sends ten coins then calls back, forced hiding, following the target.
+        // J15: coin-get popups clone when busy, coin events before the coin stock was shown pass it by, the coin stock shows "空" then the banked coins, the fly-coin burst sends ten coins then calls back, forced hiding, following the target.
         [Fact]
         public void FloatingUiPoolsFollowsAndFliesCoins()
         {
@@ -64,6 +64,8 @@ namespace Tests
             EngineHost.Advance(2f);
             Assert.All(pool, p => Assert.False(p.gameObject.activeSelf));
 
+            DataManager.Instance.AddBreedingGoldCoinByData(DataManager.Instance.GetBreedingDataInfoByType(AnimalType.牛), 5);
+            DataManager.Instance.CollectBreedingGoldCoinByType(AnimalType.牛);
             DataManager.Instance.SetBreedingUnlockByType(AnimalType.羊);
             var stock = panel.refFloatCoinStock.GetComponent<UIFloatCoinStock>();
             var label = TestWorld.Get<TMPro.TextMeshProUGUI>(stock, "_labelText");

@@ -188,7 +188,7 @@ namespace Tests
             Assert.Equal("1101", Go("UI_RealNamePanel/Panel/IdNumTxt").GetComponent<Text>().text);
         }
 
-        /// <summary>J19: six clicks each within 0.2 s raise ContinuousClicks; a slow click restarts the run without counting.</summary>
+        /// <summary>J19: six clicks each within 0.2 s raise ContinuousClicks; a slow click restarts the run as its first click.</summary>
         [Fact]
         public void SixQuickClicks()
         {
@@ -203,7 +203,7 @@ namespace Tests
             EngineHost.Advance(0.3f);
             Clicks(1);
             Assert.Equal(0, fired);
-            Clicks(5);
+            Clicks(4);
             Assert.Equal(0, fired);
             Clicks(1);
             Assert.Equal(1, fired);

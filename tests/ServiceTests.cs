@@ -47,7 +47,7 @@ namespace Tests
             Assert.True(svc.player.IsRewardVideoReadyToShow(new ArgShowRewardVideo()).isSuccess);
         }
 
-        // J20: a load is refused before init and while cached, playing or loading; load failures reload until one is cached.
+        // J20: a load is refused before init and while cached, playing or loading; load failures reload after the 3.2 s interval until one is cached.
         [Fact]
         public void RewardVideoLoadGateAndRetry()
         {
@@ -68,27 +68,31 @@ namespace Tests
             Assert.False(svc.LoadRewardVideo(new ArgLoadRewardVideo()).isSuccess);
             Assert.False(svc.player.IsRewardVideoReadyToShow(new ArgShowRewardVideo()).isSuccess);
             EngineHost.Advance(1.1f);
-            Assert.Equal(new[] { "show 1/1", "close True 1/1", "load 2", "fail 2", "load 3" }, log);
+            Assert.Equal(new[] { "show 1/1", "close True 1/1", "load 2", "fail 2" }, log);
+            EngineHost.Advance(3.2f);
+            Assert.Equal("load 3", log.Last());
             EngineHost.SdkNoAdFill = false;
-            EngineHost.Advance(1.2f);
+            EngineHost.Advance(4.4f);
             Assert.Equal(new[] { "fail 3", "load 4" }, log.Skip(5));
             Assert.Equal(4, Loads());
             Assert.True(svc.player.IsRewardVideoReadyToShow(new ArgShowRewardVideo()).isSuccess);
         }
 
-        // J21: init success flips initialized and the AB test, flushes events queued before init in order; AutoPopup quits safely on the main thread.
+        // J21: init success flips initialized and the AB test (telling onAbTestInited), flushes events queued before init in order; AutoPopup quits safely on the main thread.
         [Fact]
         public void SdkInitFlushesAnalyticsAndAntiAddictionQuits()
         {
             TestWorld.Fresh();
             Host.Register();
+            bool? ab = null;
+            OhayooSdkAdapter.onAbTestInited.Add(v => ab = v);
             OhayooAnalysis.Event("first", "k", "v", "n", 2);
             OhayooAnalysis.Event("second");
             Assert.Empty(Events());
             EngineHost.Boot();
             Assert.False(OhayooSdkAdapter.initialized);
             EngineHost.Frame(2);
-            Assert.True(OhayooSdkAdapter.initialized && OhayooSdkAdapter.IsAbTestEnabled());
+            Assert.True(OhayooSdkAdapter.initialized && OhayooSdkAdapter.IsAbTestEnabled() && ab == true);
             OhayooAnalysis.Event("third");
             Assert.Equal(new[] { "AppLog.OnEventV3 first {\"k\":\"v\",\"n\":\"2\"}", "AppLog.OnEventV3 second {}", "AppLog.OnEventV3 third {}" }, Events());
 

@@ -82,14 +82,15 @@ namespace Tests
             Near(new Vector3(0f, 0f, -9f), DLUtils.UIScreenToWorldPoint(canvas, Vector3.zero, cam));
         }
 
-        // J23: FormatEx (capped builder), ColorFormat, CLog's tag and colour, IconFormat, ToInt/ToFloat, PageCount and HDR colour decomposition.
+        // J23: FormatEx (also past 50 characters), ColorFormat of long text, CLog's tag and colour, IconFormat, ToInt/ToFloat, PageCount and HDR colour decomposition.
         [Fact]
         public void ExtentionFunFormatsAndNumbers()
         {
             TestWorld.Fresh();
             Assert.Equal("Lv 3: 2.5/10", "Lv {0}: {1}/{2}".FormatEx(3, 2.5f, 10));
-            Assert.ThrowsAny<ArgumentOutOfRangeException>(() => "{0}".FormatEx(new string('x', 51)));
+            Assert.Equal(new string('x', 51), "{0}".FormatEx(new string('x', 51)));
             Assert.Equal("<color=#FF0000FF>hi</color>", "hi".ColorFormat(Color.red));
+            Assert.Equal("<color=#FF0000FF>" + new string('y', 30) + "</color>", new string('y', 30).ColorFormat(Color.red));
             "hi".CLog(Color.red, "T");
             Assert.Equal("[Log] [T] <color=#FF0000FF>hi</color>", EngineHost.Log.Last());
             Assert.Equal("x<sprite index=1>", "x{0}".IconFormat(ExtentionFun.IconIndex.金币));

@@ -17,8 +17,8 @@ namespace DORLABEX.Advertisement
         protected virtual void Start()
         {
             // Covers init that finished before Start. Later inits arrive through
-            // onPlayerInitSucess.
-            if (AdService.current.isInitialized)
+            // onPlayerInitSucess. Both loads follow autoloadRewardVideoOnAwake.
+            if (autoloadRewardVideoOnAwake && AdService.current.isInitialized)
             {
                 LoadRewardVideo();
             }
@@ -34,25 +34,29 @@ namespace DORLABEX.Advertisement
         }
 
         /// <summary>
-        /// Reloads on every failure with no delay or limit, so repeated failures loop back-to-back
-        /// through the adapter.
+        /// Reloads after each failure, reloadRewardVideoInterval seconds later, while
+        /// reloadRewardVideoOnLoadFailure is set.
         /// </summary>
         private void HandleRewardVideoLoadFailed(IAdPlayerAdapter player, ArgLoadAd argLoad, AdPlayerError playerError)
         {
-            LoadRewardVideo();
+            if (reloadRewardVideoOnLoadFailure)
+                Invoke(nameof(LoadRewardVideo), reloadRewardVideoInterval);
         }
 
         /// <summary>
-        /// Loads the next video as soon as one closes, so a video is ready for the next show.
+        /// Loads the next video as soon as one closes, when autoloadRewardVideoOnClosed is set, so a
+        /// video is ready for the next show.
         /// </summary>
         private void HandleRewardVideoClosed(bool rewardVerify, ArgShowAd argShow, ArgLoadAd argLoad)
         {
-            LoadRewardVideo();
+            if (autoloadRewardVideoOnClosed)
+                LoadRewardVideo();
         }
 
         private void HandlePlayerInitSucess(IAdPlayerAdapter player)
         {
-            LoadRewardVideo();
+            if (autoloadRewardVideoOnAwake)
+                LoadRewardVideo();
         }
 
         private void LoadRewardVideo()

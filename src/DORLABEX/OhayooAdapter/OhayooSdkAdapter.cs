@@ -47,8 +47,12 @@ namespace DORLABEX.OhayooAdapter
                 _initializing = false;
                 _initialized = true;
 
-                IsAbTestInited = true;
-                _IsAbTestEnabled = true;
+                if (!IsAbTestInited)
+                {
+                    IsAbTestInited = true;
+                    _IsAbTestEnabled = true;
+                    onAbTestInited.Emit(true);
+                }
                 onInitSuccess.Emit();
                 OhayooAnalysis.OnOhayooInitSuccess();
             });

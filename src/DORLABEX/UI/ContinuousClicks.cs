@@ -25,7 +25,7 @@ namespace DORLABEX.UI
             float t = Time.unscaledTime;
             float diff = t - _lastClickTime;
             // Six clicks, each within 0.2 s of the previous one, fire onClick. A slower click
-            // resets the count without counting itself, so the next click starts a new run.
+            // starts a new run and counts as its first click.
             // Unscaled time ignores timeScale.
             if (_clickCount == 0 || diff <= _clickInterval)
             {
@@ -40,7 +40,7 @@ namespace DORLABEX.UI
             else
             {
                 _lastClickTime = t;
-                _clickCount = 0;
+                _clickCount = 1;
             }
         }
     }

@@ -56,6 +56,11 @@ namespace JalriDor.UIs
             isEnter = false;
         }
 
+        void OnDestroy()
+        {
+            _buttonActions.Remove(this);
+        }
+
         /// <summary>
         /// 遍历所有按钮动作
         /// </summary>
