@@ -9,7 +9,7 @@ namespace Tests
     {
         static void Near(Vector3 expected, Vector3 actual) => Assert.True((expected - actual).magnitude < 1e-3f, $"{expected} != {actual}");
 
-        // J24: CreateTools.StartCreate steps copies from the source, or places them from saved transforms (saved from child 1 on).
+        // CreateTools.StartCreate steps copies from the source, or places them from saved transforms (saved from child 1 on).
         [Fact]
         public void CreateToolsStepsAndSavedTransforms()
         {
@@ -42,7 +42,7 @@ namespace Tests
             Assert.ThrowsAny<ArgumentOutOfRangeException>(() => tools.StartCreate());
         }
 
-        // J24: CircleGrid draws 63 points on the radius and clears them at once; DrawEllipse places points on R/r facing the centre and redraws.
+        // CircleGrid draws 63 points on the radius and clears them at once; DrawEllipse places points on R/r facing the centre and redraws.
         [Fact]
         public void CircleGridAndEllipsePoints()
         {
@@ -78,7 +78,7 @@ namespace Tests
             Near(new Vector3(-4f, 1f, 1f), ellipse.transform.GetChild(2).position);
         }
 
-        // J24: DrawBezier recomputes its cubic curve points in Update only when drawing and a control point moved.
+        // DrawBezier recomputes its cubic curve points in Update only when drawing and a control point moved.
         [Fact]
         public void DrawBezierCurveFollowsControlPoints()
         {

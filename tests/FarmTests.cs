@@ -26,7 +26,7 @@ namespace Tests
 
         static int Animals(BreedingUnit pen) => pen.GetComponentsInChildren<BaseAnimal>().Length;
 
-        // J10: the free pen's unlock button buys it; it eats, breeds to 10, colours and blinks its label; animals wander; touch-up opens the upgrade panel.
+        // The free pen's unlock button buys it; it eats, breeds to 10, colours and blinks its label; animals wander; touch-up opens the upgrade panel.
         [Fact]
         public void PenUnlocksBreedsAndOpensUpgradePanel()
         {
@@ -105,7 +105,7 @@ namespace Tests
             Assert.Equal(1000, dm.PlayerData.goldCoin);
         }
 
-        // J11: with animals in a pen (here the third), customers come to its sell point, buy one each (the pen banks 800) and leave; the player collects the coins by entering.
+        // With animals in a pen (here the third), customers come to its sell point, buy one each (the pen banks 800) and leave; the player collects the coins by entering.
         [Fact]
         public void CustomersBuyAnimalsAndPlayerCollectsCoins()
         {
@@ -138,7 +138,7 @@ namespace Tests
             Assert.Single(TestWorld.Get<System.Collections.Generic.List<BaseCustomer>>(copy.GetComponent<CustomerManager>(), "_customerPool"));
         }
 
-        // J11: coins of two pens collected close together fly separately and each flight pays its own pen.
+        // Coins of two pens collected close together fly separately and each flight pays its own pen.
         [Fact]
         public void TwoPensCollectedTogetherPayBoth()
         {
@@ -159,7 +159,7 @@ namespace Tests
             Assert.Equal(6400, DataManager.Instance.PlayerData.goldCoin);
         }
 
-        // J2, J11: a resumed game with an unlocked pen holding animals shows the pen's coin label and sells one animal per sale.
+        // A resumed game with an unlocked pen holding animals shows the pen's coin label and sells one animal per sale.
         [Fact]
         public void ResumedPenSellsOneAnimalPerSale()
         {
@@ -181,7 +181,7 @@ namespace Tests
             Assert.Empty(EngineHost.Exceptions);
         }
 
-        // J12: the mower knocks home bars, each drops fly cash that shrinks into the HUD cash (+1); bars sink and hide, rebirth restores them; level states swap colliders.
+        // The mower knocks home bars, each drops fly cash that shrinks into the HUD cash (+1); bars sink and hide, rebirth restores them; level states swap colliders.
         [Fact]
         public void BarsDropCashAndRebirth()
         {
@@ -213,7 +213,7 @@ namespace Tests
             Assert.Equal(5, level2.m_barGroup.Count);
         }
     
-        // J12: each cut vegetable reveals the next; when all are cut they gather, fly into the HUD cash icon and raise the cash event.
+        // Each cut vegetable reveals the next; when all are cut they gather, fly into the HUD cash icon and raise the cash event.
         [Fact]
         public void VeggieGroupRevealsGathersAndPays()
         {

@@ -35,7 +35,7 @@ namespace Tests
             EngineHost.Advance(0.5f);
         }
 
-        // J4: the stick moves the player along its direction turned 45 deg at an eased speed of 5, the camera follows, and release glides to a stop.
+        // The stick moves the player along its direction turned 45 deg at an eased speed of 5, the camera follows, and release glides to a stop.
         [Fact]
         public void JoystickMovesPlayerTurnedAndGlidesToStop()
         {
@@ -63,7 +63,7 @@ namespace Tests
             Assert.Equal(stopped, player.transform.position);
         }
 
-        // J4 rule: the direction is clamped to length 1, kept to the axis option and zeroed on release; a small tilt runs at least 2, squared tilt only in linear mode.
+        // The direction is clamped to length 1, kept to the axis option and zeroed on release; a small tilt runs at least 2, squared tilt only in linear mode.
         [Fact]
         public void JoystickDirectionLimitsAndSpeedFloor()
         {
@@ -92,7 +92,7 @@ namespace Tests
             Assert.Equal(player.MoveSpeed, player.FinalMoveSpeed);
         }
 
-        // J5: a player standing in the grass cuts the patches around the weapon head (3 hits, 1 s apart): +1 grass, +2 exp each, hidden, fx pooled, reborn after 5 s.
+        // A player standing in the grass cuts the patches around the weapon head (3 hits, 1 s apart): +1 grass, +2 exp each, hidden, fx pooled, reborn after 5 s.
         [Fact]
         public void StandingInGrassMowsAndRebirths()
         {
@@ -127,7 +127,7 @@ namespace Tests
             for (int i = 0; i < 4; i++) tall.Damage();
             Assert.True(first > 0.1f && mesh.localScale.y > 0.1f);
         }
-            // J5 rule: walking cuts within 1.6 of the hand mower's head, driving within 3.8 of the car's head, in every field.
+            // Walking cuts within 1.6 of the hand mower's head, driving within 3.8 of the car's head, in every field.
         [Fact]
         public void CutRadiusWalkingVersusDriving()
         {
@@ -152,7 +152,7 @@ namespace Tests
             Assert.All(Fields, f => Assert.True(f.effectRadius == 1.6f && f.obstacles[0].parent.name == "HandMower"));
         }
 
-        // J5/J6 rule: the debug rebirth button brings back cut grass at once (no second rebirth later); exp at 20000 turns into a level on the next gain.
+        // The debug rebirth button brings back cut grass at once (no second rebirth later); exp at 20000 turns into a level on the next gain.
         [Fact]
         public void RebirthButtonAndLevelFromExp()
         {
@@ -175,7 +175,7 @@ namespace Tests
             Assert.DoesNotContain(Object.FindObjectsOfType<GrowthGrass>(), g => !g.GetComponent<Collider>().enabled);
         }
 
-        // J6: the fields load one after another with the weapon off, land 20 apart with levels 2 and 3 off; create works once; the area panel applies typed values to the next fields and closes.
+        // The fields load one after another with the weapon off, land 20 apart with levels 2 and 3 off; create works once; the area panel applies typed values to the next fields and closes.
         [Fact]
         public void GroundBuildsFieldsAndAreaPanelSetsNextOnes()
         {
@@ -212,7 +212,7 @@ namespace Tests
             Assert.Equal(new Vector3(1, 2.5f, 1), added[0].GetComponentInChildren<GrowthGrass>().transform.localScale);
         }
 
-        // J6 rule: each field reports rows built to the debug loading bar (0..total), which hides when a field is done.
+        // Each field reports rows built to the debug loading bar (0..total), which hides when a field is done.
         [Fact]
         public void LoadingProgressReachesTheLoadingBar()
         {

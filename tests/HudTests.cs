@@ -14,7 +14,7 @@ namespace Tests
 
         static string Text(string path) => Host.Find(path).GetComponent<TMPro.TMP_Text>().text;
 
-        // J14: the debug-mode icons add coins and grass (labels, punch, grass bar) and show the debug panel; the settings button opens its panel; V2 shows the level.
+        // The debug-mode icons add coins and grass (labels, punch, grass bar) and show the debug panel; the settings button opens its panel; V2 shows the level.
         [Fact]
         public void HudShowsCoinsGrassAndOpensPanels()
         {
@@ -45,7 +45,7 @@ namespace Tests
             Assert.Equal("Level 1", Text("MainScene/UIDirector/UIMainPanelV2/LevelBar/LevelProgressTxt"));
         }
 
-        // J15: coin-get popups clone when busy, coin events before the coin stock was shown pass it by, the coin stock shows "空" then the banked coins, the fly-coin burst sends ten coins then calls back, forced hiding, following the target.
+        // Coin-get popups clone when busy, coin events before the coin stock was shown pass it by, the coin stock shows "空" then the banked coins, the fly-coin burst sends ten coins then calls back, forced hiding, following the target.
         [Fact]
         public void FloatingUiPoolsFollowsAndFliesCoins()
         {
@@ -90,7 +90,7 @@ namespace Tests
             Assert.Equal(1, called);
         }
 
-        // J16: debug panel shown from the HUD; rebirth, skin, control and linear mode, quality, hide with a fade.
+        // Debug panel shown from the HUD; rebirth, skin, control and linear mode, quality, hide with a fade.
         [Fact]
         public void DebugPanelDrivesGameSettings()
         {

@@ -20,7 +20,7 @@ namespace Tests
             EngineHost.Advance(1f);
         }
 
-        // J7: in the shed the player's stack pieces fly in one by one and the basket drains; stock, shed stacks and labels follow; leaving stops it.
+        // In the shed the player's stack pieces fly in one by one and the basket drains; stock, shed stacks and labels follow; leaving stops it.
         [Fact]
         public void ShedTakesThePlayersGrass()
         {
@@ -49,7 +49,7 @@ namespace Tests
             Assert.True(scales.Max() > scales.Min());
         }
 
-        // J7 rule: the shed shows stacks up to ceil(10 * stock / 5000) (capped at the last slot), hides them from the top and hides slot 0 only when empty.
+        // The shed shows stacks up to ceil(10 * stock / 5000) (capped at the last slot), hides them from the top and hides slot 0 only when empty.
         [Fact]
         public void HouseStackProgressFollowsStock()
         {
@@ -76,7 +76,7 @@ namespace Tests
             Assert.Same(Go("Shed/Stacks/S9").transform, shed.GetHeadGrassStack());
         }
 
-        // J8: the car loads every stack it takes from the shed, fills the unlocked pens at their own unload points in order without passing their room, and goes home after 2 s without stock.
+        // The car loads every stack it takes from the shed, fills the unlocked pens at their own unload points in order without passing their room, and goes home after 2 s without stock.
         [Fact]
         public void GrassCarFeedsPensInOrderAndGoesHome()
         {
@@ -103,7 +103,7 @@ namespace Tests
             EngineHost.Advance(14f);
             Assert.True((car.transform.position - home).magnitude < 0.1f);
         }
-            // J9 rule: the robot loads up to 500, drops an even third at each unload point (remainder dropped), stops home when storage is empty and restarts when grass arrives.
+            // The robot loads up to 500, drops an even third at each unload point (remainder dropped), stops home when storage is empty and restarts when grass arrives.
         [Fact]
         public void RobotSplitsLoadsAndRestarts()
         {
@@ -125,7 +125,7 @@ namespace Tests
             Assert.Equal("67/500", Text("Robot/Label"));
         }
 
-        // J9: the truck (NavMesh) runs the same loop: load at the shed's parking spot, each unload point in turn, back to load, home when empty.
+        // The truck (NavMesh) runs the same loop: load at the shed's parking spot, each unload point in turn, back to load, home when empty.
         [Fact]
         public void TruckRunsItsLoopByNavMesh()
         {
@@ -148,7 +148,7 @@ namespace Tests
             Assert.NotNull(shed);
         }
 
-        // J9: in the scene the truck waits home until the player stores grass in the shed, then loads it.
+        // In the scene the truck waits home until the player stores grass in the shed, then loads it.
         [Fact]
         public void TruckStartsWhenTheShedStores()
         {
@@ -162,7 +162,7 @@ namespace Tests
             Assert.Equal("500/500", Text("Truck/Label"));
         }
 
-        // J13: the HUD toggles switch hand mower and car (speeds and rotation change by the driving bonus, wheels steer, Driving flag); V2 off is Null and hides the weapons; F12 brings the hand mower; the settle panel gives the car and plays the level-up fx.
+        // The HUD toggles switch hand mower and car (speeds and rotation change by the driving bonus, wheels steer, Driving flag); V2 off is Null and hides the weapons; F12 brings the hand mower; the settle panel gives the car and plays the level-up fx.
         [Fact]
         public void WeaponToggleNullF12AndSettle()
         {
@@ -204,7 +204,7 @@ namespace Tests
             Assert.True(Go("GameFlowManager/Player/WeaponRoot/HandMower").activeSelf && !Go("GameFlowManager/Player/WeaponRoot/MowingCar").activeSelf);
             Assert.Equal(new Vector2(12, 7), TestWorld.Get<Vector2>(player, "_moveSpeedV2"));
         }
-            // J8 rule: a pen with 700 of 1000 grass gets one deposit of 300 from a car carrying 1000; the rest goes back to storage on quit.
+            // A pen with 700 of 1000 grass gets one deposit of 300 from a car carrying 1000; the rest goes back to storage on quit.
         [Fact]
         public void CarUnloadsOnlyThePensRoomAndRecyclesOnQuit()
         {

@@ -34,7 +34,7 @@ namespace Tests
             Link("CommonRoot/UI_SetPanel/Popup/Panel/LinkText", "#PrivacySettings");
         }
 
-        /// <summary>J18: settings toggles fade their backgrounds, account buttons run, links open privacy, user protocol and account closure, whose toggle gates next.</summary>
+        /// <summary>Settings toggles fade their backgrounds, account buttons run, links open privacy, user protocol and account closure, whose toggle gates next.</summary>
         [Fact]
         public void SettingsPanel()
         {
@@ -71,7 +71,7 @@ namespace Tests
             Assert.Empty(EngineHost.Exceptions);
         }
 
-        /// <summary>J19: each privacy and inquiry button opens its panel; terms show the platform's text only; a URL link opens the URL.</summary>
+        /// <summary>Each privacy and inquiry button opens its panel; terms show the platform's text only; a URL link opens the URL.</summary>
         [Fact]
         public void PrivacyButtonsOpenTheirPanels()
         {
@@ -101,7 +101,7 @@ namespace Tests
             Assert.Equal(new[] { "https://example.com/sdk" }, EngineHost.OpenedUrls);
         }
 
-        /// <summary>J19: personal data buttons follow the device real-name check on each open: verified, not verified, SDK error.</summary>
+        /// <summary>Personal data buttons follow the device real-name check on each open: verified, not verified, SDK error.</summary>
         [Fact]
         public void PersonalDataButtonsNeedRealName()
         {
@@ -117,7 +117,7 @@ namespace Tests
             }
         }
 
-        /// <summary>J19: six permission rows from the template; open-settings buttons call the device.</summary>
+        /// <summary>Six permission rows from the template; open-settings buttons call the device.</summary>
         [Fact]
         public void PermissionListAndAppSettings()
         {
@@ -135,7 +135,7 @@ namespace Tests
             Assert.Equal(2, EngineHost.SdkCalls.Count(c => c == "Native.OpenAppSettings"));
         }
 
-        /// <summary>J19: the personalised ads switch starts on, stores its state and sends it to the SDK, and restores it silently.</summary>
+        /// <summary>The personalised ads switch starts on, stores its state and sends it to the SDK, and restores it silently.</summary>
         [Fact]
         public void PersonalisedAdsSwitch()
         {
@@ -159,7 +159,7 @@ namespace Tests
             Assert.Equal(calls, EngineHost.SdkCalls.Count);
         }
 
-        /// <summary>J19: account data fills the mail, the authorization and the real-name screens; missing keys keep the prefixes.</summary>
+        /// <summary>Account data fills the mail, the authorization and the real-name screens; missing keys keep the prefixes.</summary>
         [Fact]
         public void AccountQueryFillsScreensAndMail()
         {
@@ -188,7 +188,7 @@ namespace Tests
             Assert.Equal("1101", Go("UI_RealNamePanel/Panel/IdNumTxt").GetComponent<Text>().text);
         }
 
-        /// <summary>J19: six clicks each within 0.2 s raise ContinuousClicks; a slow click restarts the run as its first click.</summary>
+        /// <summary>Six clicks each within 0.2 s raise ContinuousClicks; a slow click restarts the run as its first click.</summary>
         [Fact]
         public void SixQuickClicks()
         {

@@ -31,7 +31,7 @@ namespace Tests
 
         static string[] Events() => EngineHost.SdkCalls.Where(c => c.StartsWith("AppLog.OnEventV3")).ToArray();
 
-        // J20: after boot a reward video is loaded; show reports show, reward verify and close with paired session ids, then reloads.
+        // After boot a reward video is loaded; show reports show, reward verify and close with paired session ids, then reloads.
         [Fact]
         public void RewardVideoShowsAndReloads()
         {
@@ -47,7 +47,7 @@ namespace Tests
             Assert.True(svc.player.IsRewardVideoReadyToShow(new ArgShowRewardVideo()).isSuccess);
         }
 
-        // J20: a load is refused before init and while cached, playing or loading; load failures reload after the 3.2 s interval until one is cached.
+        // A load is refused before init and while cached, playing or loading; load failures reload after the 3.2 s interval until one is cached.
         [Fact]
         public void RewardVideoLoadGateAndRetry()
         {
@@ -78,7 +78,7 @@ namespace Tests
             Assert.True(svc.player.IsRewardVideoReadyToShow(new ArgShowRewardVideo()).isSuccess);
         }
 
-        // J21: init success flips initialized and the AB test (telling onAbTestInited), flushes events queued before init in order; AutoPopup quits safely on the main thread.
+        // Init success flips initialized and the AB test (telling onAbTestInited), flushes events queued before init in order; AutoPopup quits safely on the main thread.
         [Fact]
         public void SdkInitFlushesAnalyticsAndAntiAddictionQuits()
         {
@@ -109,7 +109,7 @@ namespace Tests
             Assert.Equal(33, new SaveAdapter("gameData.sav", "00000000000000000000000000000000", false).Get<PlayerDataTemplate>("playerData").goldCoin);
         }
 
-        // J21: real-name, account, device and unbind answers pass through the adapter; protocols, feedback and ad blocking reach the SDK.
+        // Real-name, account, device and unbind answers pass through the adapter; protocols, feedback and ad blocking reach the SDK.
         [Fact]
         public void SdkServicesGoThroughAdapter()
         {
@@ -137,7 +137,7 @@ namespace Tests
                 EngineHost.SdkCalls.SkipWhile(c => c != "RealName.RealNameAuth"));
         }
 
-        // J22: listeners per key with one to three args, broadcast, cached values replayed only to late listeners asking for them, removal, cache delete.
+        // Listeners per key with one to three args, broadcast, cached values replayed only to late listeners asking for them, removal, cache delete.
         [Fact]
         public void MsgCenterBroadcastCacheAndRemoval()
         {

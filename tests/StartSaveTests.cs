@@ -24,7 +24,7 @@ namespace Tests
 
         static PlayerDataTemplate OnDisk(string file = "gameData.sav") => new SaveAdapter(file, Pwd, false).Get<PlayerDataTemplate>("playerData");
 
-        // J1: SDK up before scene 0, GameManager settings, ads started, scene 1 after 5 s, encrypted save, configs, grass fields and HUD.
+        // SDK up before scene 0, GameManager settings, ads started, scene 1 after 5 s, encrypted save, configs, grass fields and HUD.
         [Fact]
         public void BootInitialisesSdkSaveAndScene()
         {
@@ -57,7 +57,7 @@ namespace Tests
             Assert.Equal(("0", "0", "Level 1"), (Hud("coins"), Hud("grass"), Hud("level")));
         }
 
-        // J2: quit saves (the car's load back into the shed) and the next start shows the same coins, grass, shed stock and pens.
+        // Quit saves (the car's load back into the shed) and the next start shows the same coins, grass, shed stock and pens.
         [Fact]
         public void QuitAndRestartKeepsProgress()
         {
@@ -89,7 +89,7 @@ namespace Tests
             Assert.False(dm.GetBreedingUnlockStateByType(AnimalType.牛));
         }
 
-        // J2: pause, focus loss and DataManager's destroy each write the save; a damaged file is deleted with a warning and play starts fresh.
+        // Pause, focus loss and DataManager's destroy each write the save; a damaged file is deleted with a warning and play starts fresh.
         [Fact]
         public void SaveTriggersAndDamagedFile()
         {
@@ -119,7 +119,7 @@ namespace Tests
             Assert.Equal(0, OnDisk().goldCoin);
         }
 
-        // J2: SaveData caches each key once (OrDefault's default only on the first load), Query/Exists/Remove, Clear and Delete.
+        // SaveData caches each key once (OrDefault's default only on the first load), Query/Exists/Remove, Clear and Delete.
         [Fact]
         public void SaveDataCacheRules()
         {
@@ -163,7 +163,7 @@ namespace Tests
             Assert.False(File.Exists(Path.Combine(data, "s.sav")));
         }
 
-        // J2: SaveAdapter keys (integer types map to their text, enums and other value types and objects refused) and type errors.
+        // SaveAdapter keys (integer types map to their text, enums and other value types and objects refused) and type errors.
         [Fact]
         public void SaveAdapterKeyAndTypeRules()
         {
@@ -190,7 +190,7 @@ namespace Tests
             Assert.False(strict.TryGet<int>("none", out _));
         }
 
-        // J3: the data visitor reads a key of the running game's save into its typed field, writes it back and flushes; a miss leaves the fields.
+        // The data visitor reads a key of the running game's save into its typed field, writes it back and flushes; a miss leaves the fields.
         [Fact]
         public void DataVisitorReadsAndWritesRunningSave()
         {

@@ -27,7 +27,7 @@ namespace Tests
 
         static void Near(Vector3 expected, Vector3 actual) => Assert.True((expected - actual).magnitude < 1e-3f, $"{expected} != {actual}");
 
-        // J23: DLUtils time formats, unique random ints (range lifted when too small), shuffle and hex colour.
+        // DLUtils time formats, unique random ints (range lifted when too small), shuffle and hex colour.
         [Fact]
         public void DLUtilsFormatsRandomShuffleAndHex()
         {
@@ -47,7 +47,7 @@ namespace Tests
             Assert.Equal(new Color(1f, 128f / 255f, 0f, 1f), DLUtils.HexToColor("FF8000"));
         }
 
-        // J23: DLUtils layer change (active subtree only, unknown layer rejected) and world/screen to UI conversions.
+        // DLUtils layer change (active subtree only, unknown layer rejected) and world/screen to UI conversions.
         [Fact]
         public void DLUtilsLayersAndWorldToUi()
         {
@@ -82,7 +82,7 @@ namespace Tests
             Near(new Vector3(0f, 0f, -9f), DLUtils.UIScreenToWorldPoint(canvas, Vector3.zero, cam));
         }
 
-        // J23: FormatEx (also past 50 characters), ColorFormat of long text, CLog's tag and colour, IconFormat, ToInt/ToFloat, PageCount and HDR colour decomposition.
+        // FormatEx (also past 50 characters), ColorFormat of long text, CLog's tag and colour, IconFormat, ToInt/ToFloat, PageCount and HDR colour decomposition.
         [Fact]
         public void ExtentionFunFormatsAndNumbers()
         {
@@ -108,7 +108,7 @@ namespace Tests
             Assert.Equal(Math.Log(255.0 / 95.5, 2), ev, 3);
         }
 
-        // J23: parent and child lookups, transform reset, deferred child clearing.
+        // Parent and child lookups, transform reset, deferred child clearing.
         [Fact]
         public void ExtentionFunHierarchyHelpers()
         {
@@ -141,7 +141,7 @@ namespace Tests
             Assert.True(b == null && d == null);
         }
 
-        // J23: animator clip length, scale from renderers (skinned first) and NavMesh arrival.
+        // Animator clip length, scale from renderers (skinned first) and NavMesh arrival.
         [Fact]
         public void ExtentionFunAnimatorRenderersAndAgent()
         {
@@ -178,7 +178,7 @@ namespace Tests
             Assert.False(agent.IsArriveDestination());
         }
 
-        // J23: MonoPool allocates by prefab name, reuses pushed objects, destroys renamed or unknown ones, clears idle ones.
+        // MonoPool allocates by prefab name, reuses pushed objects, destroys renamed or unknown ones, clears idle ones.
         [Fact]
         public void MonoPoolAllocatePushClear()
         {
@@ -211,7 +211,7 @@ namespace Tests
             Assert.True(b == null && stranger == null && a == null && c == null);
         }
 
-        // J23: CircleTest XZ intersection (touching counts, y ignored) and DUCK.Crypto AES round trips.
+        // CircleTest XZ intersection (touching counts, y ignored) and DUCK.Crypto AES round trips.
         [Fact]
         public void CircleIntersectionAndAesRoundTrip()
         {
@@ -232,7 +232,7 @@ namespace Tests
             Assert.Equal(text, SimpleAESEncryption.Decrypt(sealedText, new string('k', 32) + "zz"));
         }
 
-        // J23: GrassConfig.SyncMat sets the map on all grass materials and the vectors' xyz, keeping w; a zero vector sets maps only.
+        // GrassConfig.SyncMat sets the map on all grass materials and the vectors' xyz, keeping w; a zero vector sets maps only.
         [Fact]
         public void GrassConfigSyncMat()
         {
@@ -250,7 +250,7 @@ namespace Tests
             Assert.Equal(new Vector4(1f, 2f, 3f, 7f), cfg.m_grassMat.GetVector("_TexST"));
         }
 
-        // J23: RadiusCtrl scales x/z, EasyWheelController turns both wheels to the world heading, MeshCtrl toggles direct children's renderers.
+        // RadiusCtrl scales x/z, EasyWheelController turns both wheels to the world heading, MeshCtrl toggles direct children's renderers.
         [Fact]
         public void RadiusWheelAndMeshControls()
         {
@@ -280,7 +280,7 @@ namespace Tests
             Assert.True(child.enabled);
         }
 
-        // J23: FramerateCounter averages over its window, image effects disable without a usable shader and rebuild their material, TLog calls drop out unless a symbol keeps them, and then log at their level.
+        // FramerateCounter averages over its window, image effects disable without a usable shader and rebuild their material, TLog calls drop out unless a symbol keeps them, and then log at their level.
         [Fact]
         public void FramerateImageEffectsAndTLog()
         {

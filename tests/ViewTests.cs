@@ -14,7 +14,7 @@ namespace Tests
 
         static GameObject Go(string path) => Host.Find(Dir + path);
 
-        /// <summary>J17: resource views open named under a layer root and are destroyed on close; presets are hidden and reopened.</summary>
+        /// <summary>Resource views open named under a layer root and are destroyed on close; presets are hidden and reopened.</summary>
         [Fact]
         public void DirectorOpensClosesAndFindsViews()
         {
@@ -42,7 +42,7 @@ namespace Tests
             Assert.Empty(EngineHost.Exceptions);
         }
 
-        /// <summary>J17: load runs once per instance, ViewWillOpen on every open; ViewAnimationBase delays open and close by one second.</summary>
+        /// <summary>Load runs once per instance, ViewWillOpen on every open; ViewAnimationBase delays open and close by one second.</summary>
         [Fact]
         public void LifecycleAndViewAnimations()
         {
@@ -74,7 +74,7 @@ namespace Tests
             Assert.True(floating.gameObject.activeSelf);
         }
 
-        /// <summary>J17: UIViewButton opens, closes and (issue 12 mend) toggles its view by name.</summary>
+        /// <summary>UIViewButton opens, closes and toggles its view by name.</summary>
         [Fact]
         public void ViewButtonsOpenCloseAndToggle()
         {
@@ -105,7 +105,7 @@ namespace Tests
             Assert.True(floating.gameObject.activeSelf);
         }
 
-        /// <summary>J17: the settings popup fades and scales in on enable and hides its view after the close animation.</summary>
+        /// <summary>The settings popup fades and scales in on enable and hides its view after the close animation.</summary>
         [Fact]
         public void PopupAnimeFadesInAndClosesItsView()
         {
@@ -126,7 +126,7 @@ namespace Tests
             Assert.Equal(0f, popup.GetComponent<CanvasGroup>().alpha, 3);
         }
 
-        /// <summary>J17: ButtonAction squeezes and springs back, shakes a disabled button, and (issue 12 mend) SwitchActionState turns all off.</summary>
+        /// <summary>ButtonAction squeezes and springs back, shakes a disabled button, and SwitchActionState turns all off.</summary>
         [Fact]
         public void ButtonActionPressesShakesAndSwitches()
         {
@@ -162,7 +162,7 @@ namespace Tests
             Assert.True(btn.GetComponent<ButtonAction>().isActive);
         }
 
-        /// <summary>J17/J19: the age button shows and hides its alert through the raycast mask, which lets a blank texture through and stops transparent pixels.</summary>
+        /// <summary>The age button shows and hides its alert through the raycast mask, which lets a blank texture through and stops transparent pixels.</summary>
         [Fact]
         public void AgeTipThroughIrregularMask()
         {
