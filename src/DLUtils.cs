@@ -156,17 +156,17 @@ public class DLUtils
     public static void shuffle<T>(ref List<T> list)
     {
         System.Random ran = new System.Random(Guid.NewGuid().GetHashCode());
-        List<T> list1 = new List<T>();
+        List<T> shuffled = new List<T>();
         foreach (var item in list)
         {
             // Inserting at a random index below Count never puts an item at the end; the first
             // item is then moved again.
-            list1.Insert(ran.Next(0, list1.Count), item);
+            shuffled.Insert(ran.Next(0, shuffled.Count), item);
         }
         // The list must be non-empty, since list[0] is read.
-        list1.Remove(list[0]);
-        list1.Insert(ran.Next(0, list1.Count), list[0]);
-        list = list1;
+        shuffled.Remove(list[0]);
+        shuffled.Insert(ran.Next(0, shuffled.Count), list[0]);
+        list = shuffled;
     }
 
     public static Color HexToColor(string hex)

@@ -21,9 +21,9 @@ public class DrawEllipse : MonoBehaviour
 
         var origin = transform.position;
         // density is the angle step in degrees, e.g. 30 gives 12 points; above 360 gives none.
-        var num = Mathf.FloorToInt(360 / density);
+        var pointCount = Mathf.FloorToInt(360 / density);
         GameObject temp = null;
-        for (int i = 0; i < num; i++)
+        for (int i = 0; i < pointCount; i++)
         {
             //没给物体实例化一个点
             if (createObj != null)
@@ -37,10 +37,10 @@ public class DrawEllipse : MonoBehaviour
             }
 
             //通过椭圆公式得到坐标
-            float _angle = angle / 180 * Mathf.PI;
-            var x = origin.x + R * Mathf.Cos(_angle);
+            float radian = angle / 180 * Mathf.PI;
+            var x = origin.x + R * Mathf.Cos(radian);
             // The ellipse lies in the XY plane: R is the x radius and r the y radius.
-            var y = origin.y + r * Mathf.Sin(_angle);
+            var y = origin.y + r * Mathf.Sin(radian);
 
             //把生成的点放在当前物体的子物体中，并将点摆放到对应的位置
             temp.transform.SetParent(transform);

@@ -123,7 +123,7 @@ public class GrassCarCtrl : MonoBehaviour
         ToLoadGrass();
     }
 
-    private void OnNewBreedingUnlock(BreedingUnit breedingData)
+    private void OnNewBreedingUnlock(BreedingUnit breedingUnit)
     {
         // A busy car keeps its run; the new unit's unload point is served on the next trip.
         if (DataManager.Instance.GetGrassSaveUnitData().currentGrassAmount <= 0 || _currentStatus != WorkingStatus.Wait)
@@ -207,7 +207,7 @@ public class GrassCarCtrl : MonoBehaviour
     private IEnumerator LoadingStateIE()
     {
         int getAmount = 0;
-        float waittime = 0;
+        float waitedTime = 0;
         WaitForSeconds detectInterval = new WaitForSeconds(0.1f);
         while (true)
         {
@@ -225,8 +225,8 @@ public class GrassCarCtrl : MonoBehaviour
             }
 
             yield return detectInterval;
-            waittime += 0.1f;
-            if (waittime >= waitTime)
+            waitedTime += 0.1f;
+            if (waitedTime >= waitTime)
             {
                 ToWaitCall();
                 "库存不足中断装载".CLog();

@@ -19,7 +19,7 @@ public static class MonoPool
     private static string prefabName;
     private static string currentKey;
     private static GameObject temp;
-    private static GameObject newProjectile;
+    private static GameObject newInstance;
     private static GameObject t;
 
     /// <summary>
@@ -64,20 +64,20 @@ public static class MonoPool
             }
             else
             {
-                newProjectile = UnityEngine.Object.Instantiate(prefab, father);
-                newProjectile.name = currentKey;
+                newInstance = UnityEngine.Object.Instantiate(prefab, father);
+                newInstance.name = currentKey;
             }
-            return newProjectile;
+            return newInstance;
         }
         else
         {
             // The stack is created on the first allocation, so Push only accepts instances of
             // prefabs that have been allocated before.
             dict.Add(currentKey, new Stack<GameObject>());
-            newProjectile = UnityEngine.Object.Instantiate(prefab, father);
-            newProjectile.name = currentKey;
+            newInstance = UnityEngine.Object.Instantiate(prefab, father);
+            newInstance.name = currentKey;
         }
-        return newProjectile;
+        return newInstance;
     }
 
     /// <summary>
@@ -122,22 +122,22 @@ public static class MonoPool
     /// <summary>
     /// push到池内
     /// </summary>
-    public static void Push(GameObject projectile)
+    public static void Push(GameObject instance)
     {
-        if(projectile == null)
+        if(instance == null)
         {
             return;
         }
-        string key = projectile.gameObject.name;
+        string key = instance.gameObject.name;
         // Parks the object far below the scene; it is not deactivated.
-        projectile.transform.position = pushPos;
+        instance.transform.position = pushPos;
         if (dict.ContainsKey(key))
         {
-            dict[key].Push(projectile);
+            dict[key].Push(instance);
         }
         else
         {
-            UnityEngine.Object.Destroy(projectile);
+            UnityEngine.Object.Destroy(instance);
         }
     }
 

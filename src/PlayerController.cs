@@ -97,8 +97,8 @@ public class PlayerController : MonoBehaviour
         {
             // Speed scales with joystick tilt squared when linear; half tilt gives 0.25 of
             // MoveSpeed.
-            var LinearSpeed = IsLinearSpeed ? _direction.sqrMagnitude : 1;
-            FinalMoveSpeed =  LinearSpeed * MoveSpeed;
+            var speedFactor = IsLinearSpeed ? _direction.sqrMagnitude : 1;
+            FinalMoveSpeed =  speedFactor * MoveSpeed;
             // While the stick is held, a minimum of 2 keeps small tilts from stalling.
             if (startMove && FinalMoveSpeed < 2f)
             {

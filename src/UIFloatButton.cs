@@ -34,8 +34,8 @@ public class UIFloatButton : UIFollow3D
     public void OnShowFloatButton(Transform targetPos, int cost, Action callback)
     {
         // A cost of zero shows the free label.
-        var isCost = cost == 0;
-        _labelText.text = isCost ? "免费" : $"花费{cost}";
+        var isFree = cost == 0;
+        _labelText.text = isFree ? "免费" : $"花费{cost}";
         _buttonCallback = callback;
         _currentCost = cost;
         // A negative cost marks too low a level and overrides the label.
@@ -50,10 +50,10 @@ public class UIFloatButton : UIFollow3D
     {
         // The result of this call decides whether the button can be pressed and whether it shows
         // at full or half alpha.
-        var reduceSuccess = MBSingleton<DataManager>.Instance.ConsumePlayerCoin(_currentCost,false);
+        var canAfford = MBSingleton<DataManager>.Instance.ConsumePlayerCoin(_currentCost,false);
         _canvasGroup.DOKill();
-        _button.button.interactable = reduceSuccess;
-        _canvasGroup.alpha = reduceSuccess ? 1:0.5f;
+        _button.button.interactable = canAfford;
+        _canvasGroup.alpha = canAfford ? 1:0.5f;
     }
     /// <summary>
     /// 强化升级按钮

@@ -22,12 +22,12 @@ namespace DORLABEX.UI
         {
             // Resources are loaded from the "DLGUI/" folder, so a view named "UIMainPanel" is
             // loaded from "DLGUI/UIMainPanel".
-            var viewState = ResourcesCache.GetOrLoad<ViewScriptBase>("DLGUI/" + viewName);
-            if (null != viewState)
+            var prefab = ResourcesCache.GetOrLoad<ViewScriptBase>("DLGUI/" + viewName);
+            if (null != prefab)
             {
                 // The new view is parented to viewMasterCanvas, and a caller can move it to a
                 // layer root afterwards.
-                var view = Object.Instantiate(viewState, viewMasterCanvas.transform);
+                var view = Object.Instantiate(prefab, viewMasterCanvas.transform);
                 // Renaming drops Unity's "(Clone)" suffix so the name lookup can match the view
                 // later.
                 view.gameObject.name = viewName;

@@ -49,7 +49,7 @@ namespace Mowing.UIPanel
             cashTrans = refCashIcon.transform;
             cashAmountRoot = refCashAmount.transform.parent;
             refActiveCarTgl.onValueChanged.AddListener(OnCarActiveTglClick);
-            refStarIcon.onClick.AddListener(OnGoldBtnClick);
+            refStarIcon.onClick.AddListener(OnStarIconClick);
             // Calls CheckUpdate by name every 0.05 s, about 20 times a second, from load until the
             // component is disabled or destroyed.
             InvokeRepeating("CheckUpdate", 0, 0.05f);
@@ -107,7 +107,7 @@ namespace Mowing.UIPanel
             // On selects the mowing vehicle, off clears it to the Null value.
             GlobalEvent.switchPlayerWeapon.Emit(isOn?WeaponName.割草车: WeaponName.Null);
         }
-        void OnGoldBtnClick()
+        void OnStarIconClick()
         {
             // The star button opens the debug panel.
             GlobalEvent.switchDebugPanelShowState.Emit(true);

@@ -55,13 +55,13 @@ namespace Mowing.UIPanel
             {
                 title = "应用软件列表", usage = "向用户推荐可能感兴趣的内容/商业广告等信息、丰富信息推荐维度"
             });
-            PersonInfoItem _temPersonInfoItem = _ItemInfo;
+            PersonInfoItem template = _ItemInfo;
             // The template stays hidden and only serves as the source of clones.
-            _temPersonInfoItem.gameObject.SetActive(false);
+            template.gameObject.SetActive(false);
             foreach (var item in data)
             {
                 // Clones go under the template's parent so they share its layout.
-                PersonInfoItem personInfoItem = GameObject.Instantiate(_temPersonInfoItem.gameObject,_temPersonInfoItem.transform.parent).GetComponent<PersonInfoItem>();
+                PersonInfoItem personInfoItem = GameObject.Instantiate(template.gameObject,template.transform.parent).GetComponent<PersonInfoItem>();
                 personInfoItem.gameObject.SetActive(true);
                 personInfoItem.lable_Title.text = item.title;
                 personInfoItem.lable_Info.text = item.usage;
