@@ -118,7 +118,7 @@ public static class ExtentionFun
     public static void GetAllComponents<T>(this Transform transform, List<T> list) where T : Component
     {
         T com = transform.GetComponent<T>();
-        if (com != null && com != null)
+        if (com != null)
         {
             list.Add(com);
         }

@@ -68,7 +68,7 @@ public class UIFloatAmount : UIFollow3D {
 		IsShowing = true;
 
 		SetTarget(_player.transform);
-		_currentTween = ShortcutExtensions.DOScale(transform,1f,0.2f).From(0f);
+		_currentTween = transform.DOScale(1f,0.2f).From(0f);
 	}
 
 	private void ShowOff() {
@@ -78,7 +78,7 @@ public class UIFloatAmount : UIFollow3D {
 		CurrentAmount = 0;
 		// Hiding clears the global cut total, so the next count starts from zero.
 		GlobalParameters.CuttingGrassTotal = 0;
-		_currentTween = ShortcutExtensions.DOScale(transform,0f,0.4f).SetEase(Ease.InBack);
+		_currentTween = transform.DOScale(0f,0.4f).SetEase(Ease.InBack);
 		_currentTween.onComplete = () =>
 		{
 			// The follow target is dropped only after the shrink has finished.

@@ -14,7 +14,7 @@ public class UIFloatFlyCoin : UIFollow3D
     [SerializeField]
     private Image _icon;
     private CanvasGroup _canvasGroup;
-    private Vector3 _originScale = Vector3.zero;
+    private Vector3 _originPosition = Vector3.zero;
     private int _flyCount = 10;
     private float _boomTime = 0.6f;
     private float _stayTime = 0.6f;
@@ -41,7 +41,6 @@ public class UIFloatFlyCoin : UIFollow3D
 
     private IEnumerator Show(Action callBack)
     {
-        var total = 0f;
         for (var i = 0; i < _flyCount; i++)
         {
             // An inactive icon is reused. A new one is made only when every pooled icon is still
@@ -52,8 +51,8 @@ public class UIFloatFlyCoin : UIFollow3D
                 flyIcon = Instantiate(_icon,transform);
                 _iconPool.Add(flyIcon);
             }
-            // _originScale is zero, so each coin starts at the popup centre.
-            flyIcon.transform.localPosition = _originScale;
+            // _originPosition is zero, so each coin starts at the popup centre.
+            flyIcon.transform.localPosition = _originPosition;
             flyIcon.gameObject.SetActive(true);
             var sequencen = DOTween.Sequence();
             var randomX = UnityEngine.Random.Range(_moveRange.x * -1,_moveRange.x);
@@ -73,9 +72,7 @@ public class UIFloatFlyCoin : UIFollow3D
         }
         // The callback waits 0.6 + 0.6 + 1.0 = 2.2 s after the last launch, the length of the last
         // coin's flight.
-        total = _boomTime + _stayTime + _collectTime;
-
-        yield return new WaitForSeconds(total);
+        yield return new WaitForSeconds(_boomTime + _stayTime + _collectTime);
         callBack?.Invoke();
     }
 

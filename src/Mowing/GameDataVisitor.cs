@@ -139,9 +139,6 @@ namespace Mowing
                 {
                     return;
                 }
-                var k = "gameData.sav";
-                var l = "00000000000000000000000000000000";
-                var m = true;
                 // In play mode the running game's own adapter is used, so writes go where the game
                 // reads. Outside play mode a separate adapter is opened on the save file.
                 if (Application.isPlaying)
@@ -150,7 +147,7 @@ namespace Mowing
                 }
                 else
                 {
-                    _api = new SaveAdapter(k, l, m);
+                    _api = new SaveAdapter("gameData.sav", "00000000000000000000000000000000", true);
                 }
                 _isInited = true;
             }

@@ -20,9 +20,8 @@ namespace DORLABEX.OhyPrivacy
             toggle.onValueChanged.AddListener(OnToggle);
         }
 
-        void OnToggle(bool newValue)
+        void OnToggle(bool block)
         {
-            var block = newValue;
             OhayooSdkAdapter.BlockPersonalizedAds(block);
             PlayerPrefs.SetInt(KEY, block ? 1 : 0);
         }

@@ -101,7 +101,7 @@ namespace Mowing.DataTemplate
             // Scales the stored amount to a stack size. With stackCapacity 10, capacity 5000 and
             // 1250 stored: 10/5000*1250 = 2.5, which rounds up to 3. Any amount above 0 gives at
             // least 1.
-            return Mathf.CeilToInt((float)stackCapacity / (float)grassCapacity * currentGrassAmount);
+            return Mathf.CeilToInt((float)stackCapacity / grassCapacity * currentGrassAmount);
         }
 
         public string CapacityText => "{0}/{1}".FormatEx(currentGrassAmount, grassCapacity);
