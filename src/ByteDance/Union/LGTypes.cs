@@ -28,7 +28,7 @@ namespace ByteDance.Union
 
         GAME_REDUCE_WAITING = 8,
 
-        GAME_MORE_KLLKRTUNITIES = 9,
+        GAME_MORE_OPPORTUNITIES = 9,
 
         GAME_FINISH_REWARDS = 10,
 
